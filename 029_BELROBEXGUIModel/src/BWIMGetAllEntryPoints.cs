@@ -40,7 +40,7 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            if (result.Success)
+            if (e.Error == null && result != null && result.Success)
             {
                 foreach (EntryPointData entryPoint in listEntryPoints)
                 {
@@ -49,6 +49,12 @@ namespace BELROBEX.GUIModel
                     Statics.ItsIModel.AddToDcnEntryPoints(new EntryPoint(entryPoint, true), ref this.result);
                 }
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "LoadModelMeasuredModel: found {0} entry points", listEntryPoints.Count);
+            }
+            else if (e.Error != null || result == null)
+            {
+                // No inventory client, or the call threw: the done event reports a failed result.
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error != null ? e.Error.Message : String.Empty));
             }
             else
             {
