@@ -957,9 +957,13 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            // If the fetch threw, result may be null and this line throws. On failure, only the
-            // first error code is shown, so a failed result needs at least one entry.
-            if (!result.Success)
+            // A fetch that threw is shown like a failed one, without a result to read. On failure,
+            // only the first error code is shown, so a failed result needs at least one entry.
+            if (e.Error != null)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, e.Error.Message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+            else if (!result.Success)
             {
                 string message = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
                 // GetAllGroupsDone is not raised on this path, so listeners waiting for it get no
