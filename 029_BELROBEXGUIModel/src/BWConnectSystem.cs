@@ -42,9 +42,12 @@ namespace BELROBEX.GUIModel
                 IEM_WCF_Client emWcfInterface = Statics.ItsIModel.GetElementManagerWCF(emId);
                 if (emWcfInterface != null)
                 {
-                    // Every manager gets the full address list. Each call overwrites result, so
-                    // only the last manager's outcome is reported.
-                    emWcfInterface.ConnectNodes(la, Statics.UserCookie, out result);
+                    // Every manager gets the full address list. The errors of all managers are
+                    // gathered in result, so one failure is not hidden by a later success.
+                    MethodResult emResult;
+                    emWcfInterface.ConnectNodes(la, Statics.UserCookie, out emResult);
+                    result = result ?? new MethodResult();
+                    result.AddErrorCodes(emResult);
                 }
             }
         }

@@ -42,9 +42,12 @@ namespace BELROBEX.GUIModel
                 IEM_WCF_Client emWcfInterface = Statics.ItsIModel.GetElementManagerWCF(emId);
                 if (emWcfInterface != null)
                 {
-                    // The same address list goes to every manager, and result keeps only the
-                    // outcome of the last call made; with no managers it stays unset.
-                    emWcfInterface.DisconnectNodes(la, Statics.UserCookie, out result);
+                    // The same address list goes to every manager, and result gathers the
+                    // errors of all calls made; with no managers it stays unset.
+                    MethodResult emResult;
+                    emWcfInterface.DisconnectNodes(la, Statics.UserCookie, out emResult);
+                    result = result ?? new MethodResult();
+                    result.AddErrorCodes(emResult);
                 }
             }
         }
