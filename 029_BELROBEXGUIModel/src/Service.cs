@@ -198,6 +198,7 @@ namespace BELROBEX.GUIModel
             if (port != null) port.Service_parent = null;
             Connection connection = child as Connection;
             if (connection != null) connection.Service_parent = null;
+            RemoveFromChildren(child, ref aresult);
         }
         #endregion
 
