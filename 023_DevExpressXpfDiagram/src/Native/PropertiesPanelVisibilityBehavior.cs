@@ -58,11 +58,11 @@ namespace DevExpress.Xpf.Diagram.Native {
 		}
 		void OnPropertiesPaneIsClosedChanged(bool newState) {
 			// Reopening or un-auto-hiding the panel always falls back to Static, even if it was
-			// AutoHide before.
+			// AutoHide before; a panel that loses auto-hide while closed stays Closed.
 			PropertiesPanelVisibility = newState ? PropertiesPanelVisibility.Closed : PropertiesPanelVisibility.Static;
 		}
 		void OnPropertiesPaneIsAutoHiddenChanged(bool newState) {
-			PropertiesPanelVisibility = newState ? PropertiesPanelVisibility.AutoHide : PropertiesPanelVisibility.Static;
+			PropertiesPanelVisibility = newState ? PropertiesPanelVisibility.AutoHide : PropertiesPaneIsClosed ? PropertiesPanelVisibility.Closed : PropertiesPanelVisibility.Static;
 		}
 		void OnPropertiesPanelVisibilityChanged(PropertiesPanelVisibility newVisibility) {
 			// Skips the update until the panel is attached and, when a dock layout manager is
