@@ -206,11 +206,6 @@ namespace BELROBEX.NetworkConfigurator
             {
                 try
                 {
-                    // The service is removed from the network monitor first, under the trusted
-                    // cookie and before any user-rights check. If that call fails, no transaction
-                    // is opened and transactionId stays -1 for the finally block.
-                    NetworkMonitor.DeleteService(virtualLanAddress, TrustedCookie, out result);
-
                     if (result.Success)
                     {
                         transactionId = CreateDatabaseTransaction(ref result);
@@ -234,12 +229,19 @@ namespace BELROBEX.NetworkConfigurator
                         {
                             if (virtualLan.CanBeDeleted(ref result))
                             {
+                                // First stop the monitoring, once the rights and CanBeDeleted have
+                                // passed; if it fails, nothing has been changed yet.
+                                NetworkMonitor.DeleteService(virtualLanAddress, TrustedCookie, out result);
+
                                 // Services that depend on this virtual LAN are re-serialized in
                                 // the same transaction before the virtual LAN's own rows are
                                 // removed, so both changes commit or roll back together.
-                                foreach (IElementNc dependingService in virtualLan.PrepareForDeletion(ref result))
+                                if (result.Success)
                                 {
-                                    dependingService.Serialize(Database, transactionId, ref result);
+                                    foreach (IElementNc dependingService in virtualLan.PrepareForDeletion(ref result))
+                                    {
+                                        dependingService.Serialize(Database, transactionId, ref result);
+                                    }
                                 }
 
                                 if (result.Success)

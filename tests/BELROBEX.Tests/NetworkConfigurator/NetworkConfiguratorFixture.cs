@@ -166,7 +166,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
 
             Configurator = new BELROBEX.NetworkConfigurator.NetworkConfigurator(new NetworkConfiguratorStartupParameters
             {
-                UserManager = new Answering<IWCFUserManagement>().Client,
+                // A session without admin rights is granted none of the claims it asks for.
+                UserManager = new Answering<IWCFUserManagement>(call => call.MethodName == "GetClaims" ? call.Args[1] : null).Client,
                 LogServer = new Answering<IWCFLogServer>().Client,
                 AlarmServer = new Answering<IWCFAlarmServer>().Client,
                 InventoryManager = inventoryManager.Client,

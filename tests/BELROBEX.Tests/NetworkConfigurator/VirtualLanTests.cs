@@ -36,6 +36,29 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.Contains(result.Errors, e => e.ToString().Contains("vidNotAvailable"));
         }
 
+        /// <summary>
+        /// A session without admin rights, which the user manager grants no claim, may not delete a
+        /// virtual LAN: it stays listed and the network monitor is not told to drop it, until an
+        /// admin deletes it.
+        /// </summary>
+        [Fact]
+        public void AVirtualLanIsNotDeletedWithoutRights()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Loft", new[] { NetworkConfiguratorFixture.Port(1, 2), NetworkConfiguratorFixture.Port(2, 2) }, null, 230, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            nc.Client.DeleteVirtualLan(service, new Cookie { IsAdmin = false, IsTrusted = true, SessionId = Guid.NewGuid() }, out result);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("insufficientRights"));
+            Assert.DoesNotContain(nc.NetworkMonitor.Calls, c => c.MethodName == "DeleteService");
+            Assert.Contains(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Equals(service));
+
+            nc.Client.DeleteVirtualLan(service, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(nc.NetworkMonitor.Calls, c => c.MethodName == "DeleteService");
+            Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Equals(service));
+        }
+
         /// <summary>A virtual LAN that the network monitor refuses is not made, nor listed.</summary>
         [Fact]
         public void AVirtualLanTheMonitorRefusesIsNotListed()
