@@ -233,9 +233,9 @@ namespace AppScheduler
 		public AppSchedulerTimeInfo RetrieveScheduledMeasurement(Address address)
 		{
 			string id = MeasurementAddressToString(address);
-			// The format string has two placeholders but only one argument is passed.
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Debug, "Retrieve Schedule info Measurement {0} Scheduled={1}", address);
-			return Scheduler.RetrieveScheduled(AppSchedulerType.AppSchedulerMeasurements, id);
+			AppSchedulerTimeInfo timeInfo = Scheduler.RetrieveScheduled(AppSchedulerType.AppSchedulerMeasurements, id);
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Debug, "Retrieve Schedule info Measurement {0} Scheduled={1}", address, timeInfo != null);
+			return timeInfo;
 		}
 
 		public void CheckWCFConnections(ref MethodResult result)

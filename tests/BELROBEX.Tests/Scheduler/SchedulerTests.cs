@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using AppScheduler;
@@ -100,6 +101,22 @@ namespace BELROBEX.Tests.Scheduler
             Assert.Null(client.RetrieveScheduledMeasurement(measurement, out listed));
             client.UnScheduleMeasurement(measurement, out MethodResult unknown);
             Assert.True(Refused(unknown, SCHErrorCode.unScheduleMeasurementFailed), unknown.ToString());
+        }
+
+        /// <summary>Retrieving a measurement's schedule writes its debug line, telling whether one was found.</summary>
+        [Fact]
+        public void RetrievingAMeasurementScheduleIsLogged()
+        {
+            Address measurement = Address.CreateMeasurementAddress("Aalst-Dendermonde");
+            Logging.Initialize();
+            Assert.Null(client.RetrieveScheduledMeasurement(measurement, out MethodResult retrieved));
+            Logging.Flush();
+
+            string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "Tests.log");
+            using (StreamReader reader = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                Assert.Contains(reader.ReadToEnd().Split('\n'), l => l.TrimEnd('\r').EndsWith("Retrieve Schedule info Measurement " + measurement + " Scheduled=False"));
+            }
         }
 
         [Fact]
