@@ -684,7 +684,7 @@ namespace BELROBEX.ElementManager
                     {
                         // SingleOrDefault throws if two loaded scenarios share an address. The
                         // catch below turns that into one GENERAL_ERROR result, and no thread is
-                        // started.
+                        // started; the catch still clears the suppression and restarts polling.
                         var scenario = scenarios.SingleOrDefault(s => s.Address.Equals(element.GetElementAddress()));
                         if (scenario != null)
                         {
@@ -731,6 +731,16 @@ namespace BELROBEX.ElementManager
                 var localResult = new MethodResult();
                 localResult.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
                 results.Add(localResult);
+
+                foreach (var element in elementsToProcess)
+                {
+                    element.SuppressSaveSnmpAgentRequired = false;
+                }
+
+                if (toSyncStep == "")
+                {
+                    Parallel.ForEach(nodes, node => { node.GetSNMPElement().StartPollingThread(); });
+                }
             }
             finally
             {

@@ -107,6 +107,55 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A run of scenarios that fails (here two loaded scenarios for the same switch) still starts
+        /// the online nodes' polling at its end, as a good run does: the switch is polled afterwards.
+        /// </summary>
+        [Fact]
+        public void PollsTheSwitchAgainAfterAFailedRunOfScenarios()
+        {
+            MethodResult result;
+            const string switchIp = "127.0.0.36";
+            var em = NewElementManager();
+            var agent = new Agent();
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(folder);
+
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                Address root = Address.CreateAddress(AddressType.RootAddress);
+                em.CreateNode(root, "N5024C", "SW1", switchIp, 1, cookie, out result);
+                Assert.True(result.Success, result.ToString());
+                Address node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single().ElementAddress;
+                var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node, ref result);
+                // Online and reachable, as after a first good poll.
+                n5024c.Connect(false);
+                n5024c.SetConnectionState(ConnectionState.Values.Reachable);
+
+                for (int i = 1; i <= 2; i++)
+                    BELROBEX.IWCF.ScenarioExtensions.WriteToFile(new KeyValuePair<Scenario, MethodResult>(new Scenario(node, Guid.NewGuid()), new MethodResult()), System.IO.Path.Combine(folder, i + ".scenario"));
+                var zip = folder + ".zip";
+                new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, folder, false, null);
+                em.PrepareLoadScenario(out result);
+                em.LoadScenario(System.IO.File.OpenRead(zip), out result);
+                Assert.True(result.Success, result.ToString());
+
+                em.RunScenarios(new List<Address> { node }, "", "", null, cookie, Guid.NewGuid());
+                DateTime afterRun = DateTime.Now;
+                Assert.True(SpinWait.SpinUntil(() => n5024c.LastPolledTimestamp > afterRun, 30000));
+            }
+            finally
+            {
+                em.Stop(out result);
+                System.IO.Directory.Delete(folder, true);
+                System.IO.File.Delete(folder + ".zip");
+            }
+        }
+
+        /// <summary>
         /// A node the element manager makes reaches a client's model through the model synchronisation
         /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
         /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
