@@ -618,6 +618,8 @@ namespace BELROBEX.ElementManager
           }
 
           if (result.Success)
+            prop.CheckUserRights(PropertyAction.Set, cookie, ref result);
+          if (result.Success)
           {
             if (setTo == SetTo.SuppliedValueAndWrite || setTo == SetTo.SuppliedValue)
               prop.PerformValidation(data, setTo, ref result);
