@@ -271,12 +271,12 @@ namespace BELROBEX.ElementManager
                 logEvent = LogEventCode.EMActiveCSM;
                 address = nodeAddress;
             }
-            else if (rebootType == RebootType.ActiveCSM)
+            else if (rebootType == RebootType.AllIFMs)
             {
                 logEvent = LogEventCode.EMRebootAllIFMs;
                 address = nodeAddress;
             }
-            else if (rebootType == RebootType.InactiveCSM)
+            else if (rebootType == RebootType.AllIFMsCold)
             {
                 logEvent = LogEventCode.EMColdRebootAllIFMs;
                 address = nodeAddress;

@@ -156,6 +156,47 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A reboot of all interface cards of a switch is logged as such against the switch, not as a
+        /// reboot of the whole node.
+        /// </summary>
+        [Fact]
+        public void LogsARebootOfAllInterfaceCardsAsSuch()
+        {
+            MethodResult result;
+            const string switchIp = "127.0.0.37";
+            var em = NewElementManager();
+            var agent = new Agent();
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                Address root = Address.CreateAddress(AddressType.RootAddress);
+                em.CreateNode(root, "N5024C", "SW1", switchIp, 1, cookie, out result);
+                Assert.True(result.Success, result.ToString());
+                Address node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single().ElementAddress;
+                var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node, ref result);
+                // Online and reachable, as after a first good poll.
+                n5024c.Connect(false);
+                n5024c.SetConnectionState(ConnectionState.Values.Reachable);
+                var logServer = new Answering<IWCFLogServer>();
+                LogHelper.LogClient = logServer.Client;
+
+                em.RebootNodeWithType(new List<Address> { node }, new Dictionary<Address, List<RebootType>> { { node, new List<RebootType> { RebootType.AllIFMs } } }, cookie, out result);
+                Assert.True(result.Success, result.ToString());
+                var logged = (WCFLogEvent)logServer.Calls.Single(c => c.MethodName == "AddLogEvent").Args[1];
+                Assert.Equal(LogEventCode.EMRebootAllIFMs, logged.EventCode);
+                Assert.Equal(node, logged.ElementAddress);
+            }
+            finally
+            {
+                em.Stop(out result);
+            }
+        }
+
+        /// <summary>
         /// A node the element manager makes reaches a client's model through the model synchronisation
         /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
         /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
