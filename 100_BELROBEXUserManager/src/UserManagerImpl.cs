@@ -454,6 +454,8 @@ namespace BELROBEX.UserManager
                         if (result.Success)
                         {
                             var userInfo = UserInfoFromUser(user);
+                            // Only the local provider's check reads the stored password; the session keeps none.
+                            userInfo.Password = Encryption.GetDecryptedPassword(user.User_Password);
                             var authenticationProvider = GetAuthenticationProviderForUser(userInfo, ref result);
 
                             if (result.Success)
@@ -486,6 +488,7 @@ namespace BELROBEX.UserManager
                                     // generate session id only if credentials are correct
                                     Guid newSessionId = Guid.NewGuid();
                                     userInfo.SessionAlive = true;
+                                    userInfo.Password = null;
                                     openUserSessions.Add(newSessionId, userInfo);
                                     newCookie.SessionId = newSessionId;
                                     newCookie.UserName = userInfo.Name;
@@ -972,7 +975,7 @@ namespace BELROBEX.UserManager
         }
 
         /// <summary>
-        /// Internal function to create a UserInfo object from a database user object
+        /// Internal function to create a UserInfo object from a database user object, without its password
         /// </summary>
         /// <param name="user">Database user object</param>
         /// <returns>UserInfo object</returns>
@@ -989,7 +992,6 @@ namespace BELROBEX.UserManager
             userInfo.BlockedInd = user.User_Blocked ?? false;
             userInfo.LoginMessage_Enabled = user.User_LoginMessage_Enabled ?? false;
             userInfo.LoginMessage = user.User_LoginMessage;
-            userInfo.Password = Encryption.GetDecryptedPassword(user.User_Password);
 
             if (user.Belrobex_Group != null)
             {
@@ -1705,6 +1707,8 @@ namespace BELROBEX.UserManager
                             {
                                 //convert to UserInfo
                                 var userInfo = UserInfoFromUser(user);
+                                // The modify user dialog shows the password and sends it back.
+                                userInfo.Password = Encryption.GetDecryptedPassword(user.User_Password);
                                 userInfo.UserLoggedOn = false;
                                 foreach (UserInfo info in openUserSessions.Values)
                                 {

@@ -121,6 +121,17 @@ namespace BELROBEX.Tests.Servers
         }
 
         [Fact]
+        public void UserListAndSessionCarryNoPassword()
+        {
+            Cookie admin = LogOn("admin", "secret", out MethodResult result);
+
+            Assert.Null(client.GetUserInfoAllUsers(out result).Single(u => u.Name == "admin").Password);
+            Assert.Null(client.GetUserInfo(admin.SessionId, out result).Password);
+            // The modify user dialog fills its password boxes from this list.
+            Assert.Equal("secret", client.GetAllUsersOrderedByGroup(out result).SelectMany(g => g.Value).Single(u => u.Name == "admin").Password);
+        }
+
+        [Fact]
         public void UserManagerStartedAgainReadsItsUserLogBack()
         {
             Cookie admin = LogOn("admin", "secret", out MethodResult result);
