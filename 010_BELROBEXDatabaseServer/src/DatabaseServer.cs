@@ -24,8 +24,8 @@ namespace BELROBEX.DatabaseServer
 		private const int LockTimeout = 540000;
 		private readonly Guid guid;
 
-		public static readonly string TXCARE_FTP_USER = "TxCare4Ftp";
-		public static readonly string TXCARE_FTP_PASSWORD = "<FTP_PASSWORD>";
+		public static readonly string TXCARE_FTP_USER = System.Configuration.ConfigurationManager.AppSettings["TxCareFtpUser"] ?? "TxCare4Ftp";
+		public static readonly string TXCARE_FTP_PASSWORD = System.Configuration.ConfigurationManager.AppSettings["TxCareFtpPassword"] ?? "<FTP_PASSWORD>";
 
 		/// <summary>
 		/// The remote node path

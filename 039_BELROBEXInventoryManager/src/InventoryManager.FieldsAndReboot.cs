@@ -17,11 +17,12 @@ namespace BELROBEX.InventoryManager
     {
         #region readonly_field
         /// <summary>
-        /// These are the file-transfer login credentials. They are public static fields, so any
-        /// code that can reference this class can read them.
+        /// These are the file-transfer login credentials, from the app settings TxCareFtpUser and
+        /// TxCareFtpPassword when they are set, else the built-in login. They are public static
+        /// fields, so any code that can reference this class can read them.
         /// </summary>
-        public static readonly string TXCARE_FTP_USER = "TxCare4Ftp";
-        public static readonly string TXCARE_FTP_PASSWORD = "<FTP_PASSWORD>";
+        public static readonly string TXCARE_FTP_USER = System.Configuration.ConfigurationManager.AppSettings["TxCareFtpUser"] ?? "TxCare4Ftp";
+        public static readonly string TXCARE_FTP_PASSWORD = System.Configuration.ConfigurationManager.AppSettings["TxCareFtpPassword"] ?? "<FTP_PASSWORD>";
         #endregion
 
         #region Field
