@@ -53,11 +53,14 @@ namespace BELROBEX.WizardConnection
 
                 if (result.Success)
                 {
-                    // Only the two protected logical ring topologies carry a ring priority.
-                    if (ringType == NCDefinitions.TopologyTypes.Ring ||
-                        ringType == NCDefinitions.TopologyTypes.SubRing)
+                    // Only the two protected logical ring topologies carry a ring priority, and
+                    // only a ring tunnel has one to set.
+                    var ringConnection = this.CreatedXtranConnection as IRingXtranConnection;
+                    if (ringConnection != null &&
+                        (ringType == NCDefinitions.TopologyTypes.Ring ||
+                         ringType == NCDefinitions.TopologyTypes.SubRing))
                     {
-                        (this.CreatedXtranConnection as IRingXtranConnection).RingPriority = wizardDataHandler.RingPriority;
+                        ringConnection.RingPriority = wizardDataHandler.RingPriority;
                     }
                 }
 

@@ -1,6 +1,7 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
+using BELROBEX.Tests.ReportServer;
 using BELROBEX.WizardConnection;
 using Xunit;
 using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler.ConnectionWizardStep;
@@ -51,6 +52,44 @@ namespace BELROBEX.Tests.NetworkConfigurator
             data.WizardStep = (int)Step.CreateXTRANConnection;
             nc.Client.TakeWizardStep(data, nc.Cookie, out result);
             Assert.Contains(result.Errors, e => e.ToString().Contains("connectionNotAvailable"));
+        }
+    }
+
+    /// <summary>
+    /// The connection wizard's modify steps on the point-to-point tunnel over the WAN link of the
+    /// report tests' network.
+    /// </summary>
+    [Collection("Database")]
+    public class ConnectionWizardModifyTests : IClassFixture<NetworkReportFixture>
+    {
+        private readonly NetworkReportFixture nc;
+
+        public ConnectionWizardModifyTests(NetworkReportFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        /// <summary>
+        /// The retrieved tunnel offers every topology: a logical ring chosen for a tunnel that is no
+        /// ring sets no ring priority, and the modification is saved.
+        /// </summary>
+        [Fact]
+        public void ModifiesATunnelThatIsNoRingWithARingTopologyChosen()
+        {
+            MethodResult result;
+            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(ConnectionWizard).Name))
+            {
+                ConnectionWizardStepSelection = Step.RetrieveConnectionConfig,
+                IsModifying = true,
+                XTRANConnection = nc.Tunnel,
+            };
+            handler = new ConnectionWizardDataHandler(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains((int)NCDefinitions.TopologyTypes.Ring, handler.AvailableTopologies);
+            handler.SelectedTopology = (int)NCDefinitions.TopologyTypes.Ring;
+            handler.ConnectionWizardStepSelection = Step.SendCommandAndUpdateConnectionConfig;
+            nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
         }
     }
 }
