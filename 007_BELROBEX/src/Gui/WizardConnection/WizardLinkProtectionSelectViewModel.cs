@@ -563,6 +563,15 @@ namespace BELROBEX.Gui.WizardConnection
                     return;
                 }
 
+                // External links are drawn as not selectable (AddLinkInGraph) and have no row in
+                // the links table, so a click on them changes nothing.
+                NetworkLinkTag linkTag = tag as NetworkLinkTag;
+
+                if (linkTag != null && !linkTag.CanSelectEdge)
+                {
+                    return;
+                }
+
                 this.LinkSelected(tag.ItsElement);
             }
             catch (Exception eX)
@@ -1212,9 +1221,8 @@ namespace BELROBEX.Gui.WizardConnection
 
             foreach (IElement element in this.linkSelected)
             {
-                // The indexer throws if a selected link has no row. Links reach linkSelected only
-                // through graph or table toggles, and links that are not in the table can still be
-                // clicked in the graph.
+                // Every selected link has a row: links reach linkSelected only through graph or
+                // table toggles, and the graph ignores clicks on the external links, which have none.
                 this.linkRowTag[element].ElementSelected = false;
                 element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
             }
