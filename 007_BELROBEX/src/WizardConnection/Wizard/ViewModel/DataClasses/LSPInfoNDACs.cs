@@ -162,13 +162,6 @@ namespace BELROBEX.WizardConnection.Wizard.ViewModel.DataClasses
                 {
                     return;
                 }
-                if (previousLsp != null)
-                {
-                    // Clear the old selection before selecting the new one, so the getter never
-                    // sees two selected items.
-                    previousLsp.IsSelected = false;
-                }
-
                 // Uses the stored instance equal to the value by LspId. Throws if the value's
                 // LspId is not in EligibleLsps.
                 LspInfo me = EligibleLsps.Single(lsp => lsp.Equals(value));
@@ -180,6 +173,13 @@ namespace BELROBEX.WizardConnection.Wizard.ViewModel.DataClasses
                 // Notify only when the selection actually took effect.
                 if (me.IsSelected == true)
                 {
+                    if (previousLsp != null)
+                    {
+                        // The old selection is cleared only once the new path is accepted, so a
+                        // refused path leaves it in place.
+                        previousLsp.IsSelected = false;
+                    }
+
                     OnPropertyChanged("SelectedLsp");
                 }
             }
