@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.WizardService
         public override int GetNextPageDiff()
         {
             string noMsg = string.Empty;
-            (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.getAllSwitchPorts, ref noMsg, false);
+            (ItsGuiWizard as GuiServiceWizard)?.DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.getAllSwitchPorts, ref noMsg, false);
             var handler = new DatahandlerServiceWizardEthernet(this.ItsGuiWizard.WizardData);
             if (handler == null)
                 return 1;
