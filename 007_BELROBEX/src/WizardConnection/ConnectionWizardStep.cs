@@ -142,11 +142,12 @@ namespace BELROBEX.WizardConnection
             {
                 if (result.Success)
                 {
-                    if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
-                        topologyType == NCDefinitions.TopologyTypes.SubRing)
+                    if ((topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                        topologyType == NCDefinitions.TopologyTypes.SubRing) &&
+                        xtranConnection is IRingXtranConnection)
                     {
-                        // Sub-rings need their master ring before anything else is set; the cast
-                        // gives null for non-ring connections.
+                        // Sub-rings need their master ring before anything else is set; an
+                        // existing tunnel that is no ring has no ring settings.
                         SetMasterRing(wizardDataHandler, xtranConnection as RingXtranConnection, ref result);
                         (xtranConnection as IRingXtranConnection).RingPriority = wizardDataHandler.RingPriority;
                     }
@@ -276,8 +277,9 @@ namespace BELROBEX.WizardConnection
 
                         if (result.Success)
                         {
-                            if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
-                                topologyType == NCDefinitions.TopologyTypes.SubRing)
+                            if ((topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                                topologyType == NCDefinitions.TopologyTypes.SubRing) &&
+                                xtranConnection is IRingXtranConnection)
                             {
                                 DeserializeRingConnection(wizardDataHandler, xtranConnection, ref result);
                             }

@@ -91,5 +91,28 @@ namespace BELROBEX.Tests.NetworkConfigurator
             nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
             Assert.True(result.Success, result.ToString());
         }
+
+        /// <summary>
+        /// The summary of a modification, with a sub-ring chosen for a tunnel that is no ring, is
+        /// read without ring settings.
+        /// </summary>
+        [Fact]
+        public void SummarizesATunnelThatIsNoRingWithASubRingChosen()
+        {
+            MethodResult result;
+            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(ConnectionWizard).Name))
+            {
+                ConnectionWizardStepSelection = Step.RetrieveConnectionConfig,
+                IsModifying = true,
+                XTRANConnection = nc.Tunnel,
+            };
+            handler = new ConnectionWizardDataHandler(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
+            Assert.True(result.Success, result.ToString());
+            handler.SelectedTopology = (int)NCDefinitions.TopologyTypes.SubRing;
+            handler.WtrTime = 5;
+            handler.ConnectionWizardStepSelection = Step.ViewXTRANConnectionSummaryInformation;
+            nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+        }
     }
 }
