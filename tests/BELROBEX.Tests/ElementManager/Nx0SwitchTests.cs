@@ -60,6 +60,33 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// Starts the agent that stands in for the switch at its address, with the configuration files
+        /// the switch starts from and saves to, which the element manager checks when it connects the switch.
+        /// </summary>
+        private static void StartSwitchAgent(Agent agent, string switchIp)
+        {
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+        }
+
+        /// <summary>
+        /// An N5024C made by CreateNode at the switch's address, online and reachable, as after a first good poll.
+        /// </summary>
+        private static BELROBEX.ElementManager.Nx0.N5024C CreateOnlineSwitch(BELROBEX.ElementManager.ElementManager em, string switchIp, Cookie cookie)
+        {
+            MethodResult result;
+            Address root = Address.CreateAddress(AddressType.RootAddress);
+            em.CreateNode(root, "N5024C", "SW1", switchIp, 1, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Address node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single().ElementAddress;
+            var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node, ref result);
+            n5024c.Connect(false);
+            n5024c.SetConnectionState(ConnectionState.Values.Reachable);
+            return n5024c;
+        }
+
+        /// <summary>
         /// CreateNode builds an N5024C with its 24 front and 12 back-end ports, numbered and named as
         /// the configurator numbers them; the switch's location (sysLocation) is read from the agent.
         /// </summary>
@@ -70,11 +97,7 @@ namespace BELROBEX.Tests.ElementManager
             var em = NewElementManager();
             var agent = new Agent();
             agent.Variables.Add(new Variable(agent.Mib["sysLocation"], "Rack 3, hall B"));
-            // The configuration files the switch starts from and saves to, which the element manager
-            // checks when it connects the switch.
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(SwitchIp), 161), true, null);
+            StartSwitchAgent(agent, SwitchIp);
 
             try
             {
@@ -116,24 +139,15 @@ namespace BELROBEX.Tests.ElementManager
             MethodResult result;
             const string switchIp = "127.0.0.36";
             var em = NewElementManager();
-            var agent = new Agent();
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+            StartSwitchAgent(new Agent(), switchIp);
             var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
             System.IO.Directory.CreateDirectory(folder);
 
             try
             {
                 var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
-                Address root = Address.CreateAddress(AddressType.RootAddress);
-                em.CreateNode(root, "N5024C", "SW1", switchIp, 1, cookie, out result);
-                Assert.True(result.Success, result.ToString());
-                Address node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single().ElementAddress;
-                var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node, ref result);
-                // Online and reachable, as after a first good poll.
-                n5024c.Connect(false);
-                n5024c.SetConnectionState(ConnectionState.Values.Reachable);
+                var n5024c = CreateOnlineSwitch(em, switchIp, cookie);
+                Address node = n5024c.GetElementAddress();
 
                 for (int i = 1; i <= 2; i++)
                     BELROBEX.IWCF.ScenarioExtensions.WriteToFile(new KeyValuePair<Scenario, MethodResult>(new Scenario(node, Guid.NewGuid()), new MethodResult()), System.IO.Path.Combine(folder, i + ".scenario"));
@@ -165,22 +179,13 @@ namespace BELROBEX.Tests.ElementManager
             MethodResult result;
             const string switchIp = "127.0.0.37";
             var em = NewElementManager();
-            var agent = new Agent();
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+            StartSwitchAgent(new Agent(), switchIp);
 
             try
             {
                 var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
-                Address root = Address.CreateAddress(AddressType.RootAddress);
-                em.CreateNode(root, "N5024C", "SW1", switchIp, 1, cookie, out result);
-                Assert.True(result.Success, result.ToString());
-                Address node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single().ElementAddress;
-                var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node, ref result);
-                // Online and reachable, as after a first good poll.
-                n5024c.Connect(false);
-                n5024c.SetConnectionState(ConnectionState.Values.Reachable);
+                var n5024c = CreateOnlineSwitch(em, switchIp, cookie);
+                Address node = n5024c.GetElementAddress();
                 var logServer = new Answering<IWCFLogServer>();
                 LogHelper.LogClient = logServer.Client;
 

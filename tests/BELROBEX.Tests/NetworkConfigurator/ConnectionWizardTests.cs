@@ -69,12 +69,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
             this.nc = nc;
         }
 
-        /// <summary>
-        /// The retrieved tunnel offers every topology: a logical ring chosen for a tunnel that is no
-        /// ring sets no ring priority, and the modification is saved.
-        /// </summary>
-        [Fact]
-        public void ModifiesATunnelThatIsNoRingWithARingTopologyChosen()
+        /// <summary>The wizard data of the tunnel, as the retrieve step of a modification gives it.</summary>
+        private ConnectionWizardDataHandler RetrieveTunnel()
         {
             MethodResult result;
             var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(ConnectionWizard).Name))
@@ -85,6 +81,18 @@ namespace BELROBEX.Tests.NetworkConfigurator
             };
             handler = new ConnectionWizardDataHandler(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
             Assert.True(result.Success, result.ToString());
+            return handler;
+        }
+
+        /// <summary>
+        /// The retrieved tunnel offers every topology: a logical ring chosen for a tunnel that is no
+        /// ring sets no ring priority, and the modification is saved.
+        /// </summary>
+        [Fact]
+        public void ModifiesATunnelThatIsNoRingWithARingTopologyChosen()
+        {
+            MethodResult result;
+            var handler = RetrieveTunnel();
             Assert.Contains((int)NCDefinitions.TopologyTypes.Ring, handler.AvailableTopologies);
             handler.SelectedTopology = (int)NCDefinitions.TopologyTypes.Ring;
             handler.ConnectionWizardStepSelection = Step.SendCommandAndUpdateConnectionConfig;
@@ -100,14 +108,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public void SummarizesATunnelThatIsNoRingWithASubRingChosen()
         {
             MethodResult result;
-            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(ConnectionWizard).Name))
-            {
-                ConnectionWizardStepSelection = Step.RetrieveConnectionConfig,
-                IsModifying = true,
-                XTRANConnection = nc.Tunnel,
-            };
-            handler = new ConnectionWizardDataHandler(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
-            Assert.True(result.Success, result.ToString());
+            var handler = RetrieveTunnel();
             handler.SelectedTopology = (int)NCDefinitions.TopologyTypes.SubRing;
             handler.WtrTime = 5;
             handler.ConnectionWizardStepSelection = Step.ViewXTRANConnectionSummaryInformation;
