@@ -33,8 +33,8 @@ namespace BELROBEX
 
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            // Stream subscribers also receive model synchronisation changes; other profiles are
-            // ignored.
+            // Composition changes and all changes subscribers receive model synchronisation changes;
+            // other profiles are ignored.
             if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type); // base class implementatie
