@@ -1269,15 +1269,15 @@ namespace BELROBEX.EvveLia
             if (!MyGraphLinkCreation.ElementInGraph(childElement))
             { return; }
 
-            // Only link elements are removed from the graph; any other element still runs through
-            // the port cleanup and refresh below.
+            // Only link elements are removed from the graph and free their ports; any other element
+            // still runs through the refresh below.
             if (childElement.ElementAddress.AddressType == AddressType.LinkAddress)
             {
                 MyGraphLinkCreation.GraphRemoveElement(childElement);
+                // Freeing the link's endpoint ports lets them take a new link again after the refresh.
+                RemoveLinkPorts(childElement);
             }
 
-            // Freeing the link's endpoint ports lets them take a new link again after the refresh.
-            RemoveLinkPorts(childElement);
             UpdateTableAndGraphWithSelectedType();
             // The setter returns early when the value is unchanged, so this assignment refreshes
             // nothing; the refresh comes from the UpdateTableAndGraphWithSelectedType call above.
