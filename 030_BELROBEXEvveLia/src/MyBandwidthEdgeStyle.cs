@@ -47,8 +47,8 @@ namespace BELROBEX.EvveLia
         protected override CanvasContainer CreateVisual(IEdge edge, IRenderContext renderContext)
         {
             var container = new CanvasContainer();
-            // The cache holds only the path, so a tag change with unmoved ports and bends does not
-            // redraw the edge.
+            // The cache holds the path and the tag's height, so a change of either redraws the
+            // edge.
             var cache = CreateRenderDataCache(renderContext, edge);
             Render(renderContext, edge, container, cache);
             return container;
@@ -59,7 +59,7 @@ namespace BELROBEX.EvveLia
         {
             var oldCache = oldVisual.GetRenderDataCache<RenderDataCache>();
             var newCache = CreateRenderDataCache(renderContext, edge);
-            // An unchanged path reuses the old visual as is, keeping its old brush and thickness.
+            // An unchanged path and height reuse the old visual as is.
             if (newCache.Equals(oldCache))
             {
                 return oldVisual;
@@ -75,13 +75,13 @@ namespace BELROBEX.EvveLia
         private RenderDataCache CreateRenderDataCache(IRenderContext context, IEdge edge)
         {
             var path = GetPath(edge);
-            return new RenderDataCache(path);
+            return new RenderDataCache(path, (edge.Tag as BanwidthLinkTag)?.EdgeHeight);
         }
 
         // ....................................................................................................
         private void Render(IRenderContext context, IEdge edge, CanvasContainer container, RenderDataCache cache)
         {
-            // Stored first so the next UpdateVisual can compare against this path.
+            // Stored first so the next UpdateVisual can compare against this path and height.
             container.SetRenderDataCache(cache);
             // Edges without this tag keep whatever brush and thickness the style last held.
             var tag = edge.Tag as BanwidthLinkTag;
@@ -236,18 +236,20 @@ namespace BELROBEX.EvveLia
         private struct RenderDataCache
         {
             public GeneralPath GeneralPath { get; private set; }
+            public double? EdgeHeight { get; private set; }
 
-            public RenderDataCache(GeneralPath generalPath)
+            public RenderDataCache(GeneralPath generalPath, double? edgeHeight)
                 : this()
             {
                 GeneralPath = generalPath;
+                EdgeHeight = edgeHeight;
             }
 
             public bool Equals(RenderDataCache other)
             {
                 // Compares the paths with GeneralPath.Equals; a null path in either cache throws
                 // here.
-                return other.GeneralPath.Equals(GeneralPath);
+                return other.GeneralPath.Equals(GeneralPath) && other.EdgeHeight == EdgeHeight;
             }
 
             public override bool Equals(object obj)
