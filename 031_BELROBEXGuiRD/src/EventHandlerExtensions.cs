@@ -4,7 +4,7 @@ namespace BELROBEX.GuiRD
 {
 	public static class EventHandlerExtensions
 	{
-		public static void RemoveHandlers(this EventHandler eventHandler)
+		public static void RemoveHandlers(ref EventHandler eventHandler)
 		{
 			// Null means no handler is attached.
 			if (eventHandler == null)

@@ -37,7 +37,7 @@ namespace BELROBEX.GuiRD
 
 	    public void RemoveHandlers()
 	    {
-		    PropertyChanged.RemoveHandlers();
+		    EventHandlerExtensions.RemoveHandlers(ref PropertyChanged);
 	    }
         #endregion 
 
