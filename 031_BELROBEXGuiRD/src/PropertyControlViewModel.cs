@@ -558,7 +558,7 @@ namespace BELROBEX.GuiRD
 					break;
 				case IPropertyImplementationGUI.EGuiType.IpAddressNoMask:
 					ExtraPropertyContent = new IpBoxControlViewModel(
-						property.PropertyImplementationGUI.GetExtraInfoValue(), !property.GetActiveExtraReadOnlyProp(), true);
+						property.PropertyImplementationGUI.GetExtraInfoValue(), !property.GetActiveExtraReadOnlyProp(), false);
 					break;
 				case IPropertyImplementationGUI.EGuiType.TimeStamp:
 					ExtraPropertyContent = new TimeStampControlViewModel(
