@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
@@ -103,6 +104,30 @@ namespace BELROBEX.Tests.Database
                 var rows = context.Belrobex_Protocol_Integer_Properties.Where(p => p.Lnk_Belrobex_Protocols == protocolId && p.Prop_Int_ListSeqNr == 0).ToList();
                 Assert.Equal(125L, rows.Single(p => p.Prop_Int_Descr == "QueryInterval").Prop_Int_Value);
                 Assert.Equal(2L, rows.Single(p => p.Prop_Int_Descr == "RobustnessVariable").Prop_Int_Value);
+            }
+        }
+
+        [Fact]
+        public void CachedStringListsAreReadForEachServiceApart()
+        {
+            ConfigDbAccess access = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            var handler = access.GetPropertyHandler<List<string>>(typeof(List<string>), ConfigDbAccess.PropertyHandlerType.ServicePropertyHandler, ref result);
+            handler.Write(-1, "Vlans", new List<string> { "10", "20" }, true, 901, "", ref result);
+            handler.Write(-1, "Vlans", new List<string> { "30" }, true, 902, "", ref result);
+            Assert.True(result.Success, result.ToString());
+
+            Quavanex.Linq.CacheManager.DisableCache();
+            Quavanex.Linq.CacheManager.EnableCache(false);
+            try
+            {
+                bool valid;
+                Assert.Equal(new[] { "10", "20" }, handler.Read(-1, "Vlans", 901, "", out valid, ref result));
+                Assert.Equal(new[] { "30" }, handler.Read(-1, "Vlans", 902, "", out valid, ref result));
+            }
+            finally
+            {
+                Quavanex.Linq.CacheManager.DisableCache();
             }
         }
     }

@@ -42,18 +42,18 @@ namespace Quavanex.Linq
         public static Dictionary<TKey, TElement> FromCacheDictionary<TSource, TKey, TElement>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector, Func<TSource, TElement> elementSelector)
         {
             // Wraps the sequence so the overload below only enumerates it on a cache miss.
-            return FromCacheDictionary(new Lazy<IEnumerable<TSource>>(() => source), keySelector, elementSelector);
+            return FromCacheDictionary(new Lazy<IEnumerable<TSource>>(() => source), keySelector, elementSelector, source);
         }
 
-        public static Dictionary<TKey, TElement> FromCacheDictionary<TSource, TKey, TElement>(this Lazy<IEnumerable<TSource>> source, Func<TSource, TKey> keySelector, Func<TSource, TElement> elementSelector)
+        public static Dictionary<TKey, TElement> FromCacheDictionary<TSource, TKey, TElement>(this Lazy<IEnumerable<TSource>> source, Func<TSource, TKey> keySelector, Func<TSource, TElement> elementSelector, object sourceKey)
         {
             if (!CacheEnabled)
                 return source.Value.ToDictionary(keySelector, elementSelector);
 
-            // The key uses ToString of the source and the delegates, so two calls share an entry
-            // only when those strings match. Inside a started context the thread id keeps threads
-            // apart; otherwise 0 shares it across threads.
-            var cacheKey = string.Format("{0}|{1}|{2}|{3}", Contextaware ? ThreadId : 0, source, keySelector, elementSelector);
+            // The key names what the source stands for and the selectors' methods, so two calls
+            // share an entry only when they build the same dictionary. Inside a started context the
+            // thread id keeps threads apart; otherwise 0 shares it across threads.
+            var cacheKey = string.Format("{0}|{1}|{2}|{3}", Contextaware ? ThreadId : 0, CacheKeyPart(sourceKey), CacheKeyPart(keySelector), CacheKeyPart(elementSelector));
 
             lock (cache)
             {
@@ -69,6 +69,16 @@ namespace Quavanex.Linq
 
                 return d;
             }
+        }
+
+        /// <summary>
+        /// A query by its expression with its captured values filled in, a delegate by its method.
+        /// </summary>
+        private static string CacheKeyPart(object part)
+        {
+            var query = part as IQueryable;
+            var method = (part as Delegate)?.Method;
+            return query != null ? query.GetCacheKey() : method != null ? method.DeclaringType + "." + method : "" + part;
         }
 
         #endregion
@@ -184,7 +194,7 @@ namespace Quavanex.Linq
             // grouped lists via FromCacheDictionary. An absent key yields an empty list, not null.
             return new Lazy<IEnumerable<IGrouping<TKey, T>>>(() => GetTableFromCache<T>(contextId, options)
                 .GroupBy(grouping)) // Ger upphov till en ny lambdakollektion med TKey som keys (grouping-tabell)
-                .FromCacheDictionary(g => g.Key, g => g.ToList())
+                .FromCacheDictionary(g => g.Key, g => g.ToList(), grouping)
                 .GetOrDefault(key, new List<T>()); // Tar fram listan med resultattabellen (fullt genomgående listan)
         }
 
