@@ -130,5 +130,17 @@ namespace BELROBEX.Tests.Database
                 Quavanex.Linq.CacheManager.DisableCache();
             }
         }
+
+        [Fact]
+        public void NewServiceDependantLongPropertyIsReadBack()
+        {
+            ConfigDbAccess access = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            var handler = access.GetPropertyHandler<long>(typeof(long), ConfigDbAccess.PropertyHandlerType.ServiceDependantPropertyPropertyHandler, ref result);
+            handler.Write(-1, "MulticastGroups", 4000000000L, true, 811, "", ref result);
+            bool valid;
+            Assert.Equal(4000000000L, handler.Read(-1, "MulticastGroups", 811, "", out valid, ref result));
+            Assert.True(result.Success, result.ToString());
+        }
     }
 }
