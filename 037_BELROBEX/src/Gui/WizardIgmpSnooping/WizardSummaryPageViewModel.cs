@@ -53,10 +53,14 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public WizardSummaryPageViewModel(GuiWizard gWiz)
             : base(gWiz)
         {
+            NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, DisplayName, 3);
+            content = gWiz.AppControlFactory.CreateContent();
+            NetworkControlViewModel.RequestInit += NetworkControlViewModel_RequestInit;
         }
 
         protected override void OnDispose()
         {
+            NetworkControlViewModel.RequestInit -= NetworkControlViewModel_RequestInit;
         }
 
         public override string DisplayName
