@@ -55,6 +55,9 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
             // snooping mode
             AddToEnumTranslation(0, 0);
+            AddToEnumTranslation(1, 1);
+            AddToEnumTranslation(2, 2);
+            AddToEnumTranslation(3, 3);
 	        SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex((int)value));
 		}
 	}
