@@ -351,9 +351,10 @@ namespace BELROBEX.InventoryManager
                 });
 
                 this.discoverNewNodetokenSource = new CancellationTokenSource();
-                // The lambda reads the field when it runs, not when it is created. If another
-                // Update has replaced the source by then, this task uses the newer token.
-                Task.Run(() => this.DiscoverNewNode(this.discoverNewNodetokenSource.Token), this.discoverNewNodetokenSource.Token)
+                // The token is taken here, under the lock: an earlier run that ends meanwhile sets
+                // the field to null, so the task must not read the field when it runs.
+                CancellationToken discoverToken = this.discoverNewNodetokenSource.Token;
+                Task.Run(() => this.DiscoverNewNode(discoverToken), discoverToken)
                     .ContinueWith((t) =>
                     {
                         lock (this.discoverNewNodetokenLock)
