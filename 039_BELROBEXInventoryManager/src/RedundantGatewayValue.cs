@@ -6,14 +6,17 @@ namespace BELROBEX.InventoryManager
     {
         public override bool Set(NullableValue<string> nullableValue, ref MethodResult result)
         {
-            // Route table is touched only after the base set succeeds and reports a change.
+            // Route table is touched only after the base set succeeds and reports a change. Whether
+            // the entry point was routed is read before the set, as a cleared gateway may leave it
+            // unrouted while its old host route is still to be removed.
+            bool wasRouted = ((EntryPoint)OwningPropertyIM.ParentElement).IsRouted;
             bool valueSet = base.Set(nullableValue, ref result);
             if (valueSet)
             {
                 EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
                 if (!string.IsNullOrEmpty(entryPoint.RedundantIpAddress))
                 {
-                    if (entryPoint.IsRouted)
+                    if (wasRouted || entryPoint.IsRouted)
                     {
                         // Like the configured gateway, the redundant address is checked for
                         // empty before deleting its route.

@@ -216,6 +216,25 @@ namespace BELROBEX.Tests.InventoryManager
         }
 
         [Fact]
+        public void ClearingTheGatewayOfARoutedEntryPointDeletesItsHostRoute()
+        {
+            var routes = new Answering<IRouteTableHelper>();
+            IoContainer.Container.OverrideRegistrations = true;
+            IoContainer.Container.RegisterInstance<IRouteTableHelper>(routes.Client);
+            IoContainer.Container.OverrideRegistrations = false;
+            MethodResult result;
+            client.CreateEntryPoint("EP1", "127.0.0.33", "127.0.0.1", "", "", true, "public", "", "", "", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            // Setting the gateway replaced the address's host route (deleted, then added).
+            routes.Calls.Clear();
+            result = new MethodResult();
+            ((EntryPoint)manager.EntryPoints["EP1"]).SetPropertyValue<ConfiguredGateway, string>("", SetTo.SuppliedValue, ref result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(routes.Calls, c => c.MethodName == "DeleteRoute" && (string)c.Args[0] == "127.0.0.33");
+        }
+
+        [Fact]
         public void ADeploymentRangeIsSetAndClearedAsTheDcnViewSendsIt()
         {
             // An entry point on an address where no node answers, so that no node is to be readdressed.
