@@ -34,5 +34,23 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("virtualLanNotFound"));
         }
+
+        /// <summary>
+        /// A modification whose ACL is no longer there and whose rules carry no MAC address is
+        /// refused as an empty ACL.
+        /// </summary>
+        [Fact]
+        public void RefusesAModifiedAclThatIsGoneAndHasNoMacAddress()
+        {
+            var data = new MACACLDataHandler(new MacAclWizardData());
+            data.WizardStep = MACACLWizardStep.CreateAcl;
+            data.ModifyMode = true;
+            data.Name = "ACL";
+            data.CreatedProtocol = Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), 999, "ACL", 999, AddressType.ProtocolAddress);
+
+            MethodResult result;
+            nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("illegalMacAclConfigurationWouldBeEmpty"));
+        }
     }
 }

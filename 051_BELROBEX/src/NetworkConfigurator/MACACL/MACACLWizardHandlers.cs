@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
       {
         // protocol just contains empty mac address
         result.AddErrorCode(
-          new NCMethodResult(NCErrorCode.illegalMacAclConfigurationWouldBeEmpty, Protocol.Address));
+          new NCMethodResult(NCErrorCode.illegalMacAclConfigurationWouldBeEmpty, Protocol?.Address));
       }
 
       if (result.Success && Protocol != null)
