@@ -1,9 +1,14 @@
+using System.Collections.Generic;
+using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.Connection.Xtran;
+using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.Tests.ReportServer;
 using BELROBEX.WizardConnection;
 using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler.ConnectionWizardStep;
 
 namespace BELROBEX.Tests.NetworkConfigurator
@@ -114,6 +119,24 @@ namespace BELROBEX.Tests.NetworkConfigurator
             handler.ConnectionWizardStepSelection = Step.ViewXTRANConnectionSummaryInformation;
             nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
             Assert.True(result.Success, result.ToString());
+        }
+
+        /// <summary>
+        /// A meshed topology over the WAN link holding only a protection LSP: besides the missing
+        /// main path, the protection LSP that protects no working LSP is refused.
+        /// </summary>
+        [Fact]
+        public void RefusesAMeshProtectionLspThatProtectsNoWorkingLsp()
+        {
+            var result = new MethodResult();
+            var nodes = new List<INode> { nc.Configurator.FindElement<INode>(Node(1)), nc.Configurator.FindElement<INode>(Node(2)) };
+            var mesh = new MeshedXtranConnection(nc.Configurator, "Mesh", NCDefinitions.TopologyTypes.Mesh);
+            var lsps = mesh.CreatePseudiWiresForSelectedLinks(new List<IWanLink> { nc.Configurator.FindElement<IWanLink>(nc.Link) }, nodes, false, -1, null, ref result);
+            lsps.Single().IsProtectionLsp = true;
+            Assert.True(result.Success, result.ToString());
+
+            mesh.VerifyCorrectConnection(lsps, nodes, ref result);
+            Assert.Equal(2, result.Errors.Count(e => e.ToString().Contains("illegalLinkSelectionForMeshTopology")));
         }
     }
 }

@@ -65,7 +65,9 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// Checks each working LSP against protection LSPs with the same source and destination
         /// addresses, in that direction only. An unprotected working LSP with any match is an
         /// error. A protected one with more than one match is an error, and one with no match is
-        /// accepted. Each failing working LSP adds its own InvalidTopology code.
+        /// accepted. Each failing working LSP adds its own InvalidTopology code, and one more is
+        /// added when a protection LSP joins the end nodes of no working LSP, in either direction
+        /// (a shared LSP may run the other way).
         /// </summary>
         private void VerifyProtectionsPaths(IEnumerable<ILSP> lspList, ref MethodResult result)
         {
@@ -100,6 +102,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
                     }
                 }
+            }
+
+            if (protectionLsps.Any(lsp => !mainLsps.Any(w =>
+                (lsp.SourceNode.Address.Equals(w.SourceNode.Address) && lsp.DestinationNode.Address.Equals(w.DestinationNode.Address)) ||
+                (lsp.SourceNode.Address.Equals(w.DestinationNode.Address) && lsp.DestinationNode.Address.Equals(w.SourceNode.Address)))))
+            {
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
             }
         }
 
