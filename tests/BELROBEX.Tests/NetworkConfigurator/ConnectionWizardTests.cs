@@ -3,7 +3,10 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
+using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.Layer2;
+using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.Tests.ReportServer;
 using BELROBEX.WizardConnection;
@@ -137,6 +140,57 @@ namespace BELROBEX.Tests.NetworkConfigurator
 
             mesh.VerifyCorrectConnection(lsps, nodes, ref result);
             Assert.Equal(2, result.Errors.Count(e => e.ToString().Contains("illegalLinkSelectionForMeshTopology")));
+        }
+
+        /// <summary>A ring that keeps the bandwidth it adds to its pseudowires for all of a service's ring ports.</summary>
+        private class RingKeepingOneTimeBandwidth : RingXtranConnection
+        {
+            public readonly List<BandwidthProfile> OneTime = new List<BandwidthProfile>();
+
+            public RingKeepingOneTimeBandwidth(INetworkElementContainer nc) : base(nc, "Ring", NCDefinitions.TopologyTypes.Ring)
+            {
+            }
+
+            protected override void AddQosLspDefaultsForAc(IService service, INCPort port, BandwidthProfile bwProfile)
+            {
+                if (port == null)
+                    OneTime.Add(bwProfile);
+            }
+        }
+
+        /// <summary>
+        /// A service with ports of 1000, 3000 and 2000 kbit/s on the ring's nodes: the ring carries
+        /// once the sum of all but the largest, 3000 kbit/s.
+        /// </summary>
+        [Fact]
+        public void AddsToARingTheBandwidthOfAllButTheLargestRingPort()
+        {
+            var result = new MethodResult();
+            var nodes = new List<INode> { nc.Configurator.FindElement<INode>(Node(1)), nc.Configurator.FindElement<INode>(Node(2)) };
+            var ring = new RingKeepingOneTimeBandwidth(nc.Configurator);
+            ring.AddLSP(ring.CreatePseudiWiresForSelectedLinks(new List<IWanLink> { nc.Configurator.FindElement<IWanLink>(nc.Link) }, nodes, false, -1, null, ref result).Single(), ref result);
+            Assert.True(result.Success, result.ToString());
+
+            var profiles = new Dictionary<INCPort, BandwidthProfile>();
+            foreach (var cir in new[] { 1000, 3000, 2000 })
+            {
+                var node = nodes[profiles.Count % 2];
+                profiles.Add(new Answering<INCPort>(call => call.MethodName == "get_QosConfigurable" ? true : call.MethodName == "get_Node" ? (object)node : null).Client, new BandwidthProfile(cir, 0));
+            }
+            var service = new Answering<IService>(call =>
+            {
+                switch (call.MethodName)
+                {
+                    case "get_InsertedPorts": return profiles.Keys.ToList();
+                    case "get_ConnectionList": return new List<IConnection>();
+                    case "GetQosPortToUse": return call.Args[0];
+                    case "GetPortBandwidthProfile": return profiles[(INCPort)call.Args[0]];
+                    default: return null;
+                }
+            }).Client;
+
+            ring.AddQosLspDefaultsForService(service, BandwidthProfile.MIN_PACKET_SIZE);
+            Assert.Equal(new BandwidthProfile(3000, 0).ToNetworkBandwidth(BandwidthProfile.MIN_PACKET_SIZE, 0), ring.OneTime.Single());
         }
     }
 }

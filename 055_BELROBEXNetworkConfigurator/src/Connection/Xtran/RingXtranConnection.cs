@@ -881,10 +881,10 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (ConnectedNodes.Contains(qosPort.Node))
                 {
                     oneTimeList.Add(acBwProfile);
-                    // Among ports on the ring's own nodes, the smallest profile by CompareTo is
+                    // Among ports on the ring's own nodes, the largest profile by CompareTo is
                     // taken out. The remaining profiles are summed into one shared amount, which
                     // is then added to every RAPS pseudowire.
-                    if (maxUntaggedProfile == null || acBwProfile.CompareTo(maxUntaggedProfile) < 0)
+                    if (maxUntaggedProfile == null || acBwProfile.CompareTo(maxUntaggedProfile) > 0)
                     {
                         maxUntaggedProfile = acBwProfile;
                     }
