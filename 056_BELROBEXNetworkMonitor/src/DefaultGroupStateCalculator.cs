@@ -57,15 +57,15 @@ namespace BELROBEX.NetworkMonitor
                 // An empty group reports Alarms.
                 return AlarmStateProperty.Values.Alarms;
             }
-            // Ranking is by list position, so AcknowledgedWarnings ranks highest and Alarms just
-            // above Ok; e.g. members Alarms and Warnings give Warnings.
+            // Ranking is by list position, so Alarms ranks highest and AcknowledgedWarnings just
+            // above Ok; e.g. members Alarms and Warnings give Alarms.
             List<AlarmStateProperty.Values> alarmStates = new List<AlarmStateProperty.Values>
             {
                 AlarmStateProperty.Values.InService,
-                AlarmStateProperty.Values.Alarms,
-                AlarmStateProperty.Values.AcknowledgedAlarms,
+                AlarmStateProperty.Values.AcknowledgedWarnings,
                 AlarmStateProperty.Values.Warnings,
-                AlarmStateProperty.Values.AcknowledgedWarnings
+                AlarmStateProperty.Values.AcknowledgedAlarms,
+                AlarmStateProperty.Values.Alarms
             };
             AlarmStateProperty.Values resultingAlarmState = alarmStates[0];
             int resultingAlarmStateIndex = 0;

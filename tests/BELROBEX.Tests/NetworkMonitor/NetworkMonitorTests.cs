@@ -270,6 +270,24 @@ namespace BELROBEX.Tests.NetworkMonitor
         }
 
         /// <summary>
+        /// A group takes the worst state of its members: a member with alarms outweighs one with
+        /// warnings or acknowledged alarms.
+        /// </summary>
+        [Fact]
+        public void AGroupTakesTheAlarmsOfAMember()
+        {
+            var group = new Group(null, "Site C");
+            var result = MethodResult.OK;
+            foreach (var state in new[] { AlarmStateProperty.Values.Warnings, AlarmStateProperty.Values.Alarms, AlarmStateProperty.Values.AcknowledgedAlarms })
+            {
+                var node = new BELROBEX.NetworkMonitor.Node(new NetworkElementData(Address.CreateAddress(TestNodeElementManager.Root, 60 + (int)state, "G" + state, 60 + (int)state, AddressType.NodeAddress), "TestNode"), null);
+                node.OnPropertyChanged(node.ElementAddress, new GenericPropertyData<int> { PropertyId = new PropertyIdentifier(nameof(AlarmStateProperty)), Value = (int)state }, Selection.Measured);
+                Assert.True(group.AddElement(node, ref result), result.ToString());
+            }
+            Assert.Equal(AlarmStateProperty.Values.Alarms, group.GetAlarmState());
+        }
+
+        /// <summary>
         /// A virtual LAN that the configurator makes is a service the monitor follows, though its monitoring
         /// data is a virtual LAN's (VirtualLanMonitoringData), no service's. A restarted configurator hands
         /// it over again: the monitor keeps following it.
