@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override List<INode> GetInvolvedNodesToLoad()
         {
             var nodes = new List<INode>();
-            foreach (var currentService in GetAllServices<IService>())
+            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
             {
                 foreach (var currentNode in currentService.GetInvolvedNodesToLoad())
                 {
@@ -55,7 +55,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             var children = new List<T>();
             if (addressTypes.Contains(AddressType.ServiceAddress))
             {
-                foreach (var currentService in GetAllServices<IService>())
+                foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
                 {
                     var currentChild = currentService.Address as T;
                     if (currentChild != null)
@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override List<Address> GetUserManagementComponents()
         {
             var userManagementComponents = new List<Address>();
-            foreach (var currentService in GetAllServices<IService>())
+            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
             {
                 foreach (var currentComponent in currentService.GetUserManagementComponents())
                 {
@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override bool IsRelatedToNode(Address nodeAddress)
         {
             bool isRelated = false;
-            foreach (var currentService in GetAllServices<IService>())
+            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
             {
                 if (currentService.IsRelatedToNode(nodeAddress))
                 {

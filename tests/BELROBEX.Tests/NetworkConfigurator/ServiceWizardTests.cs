@@ -106,6 +106,30 @@ namespace BELROBEX.Tests.NetworkConfigurator
         }
 
         /// <summary>
+        /// A service type's children are the services of that type only: with an Ethernet service
+        /// and a virtual LAN made, each type lists just its own.
+        /// </summary>
+        [Fact]
+        public void AServiceTypeListsOnlyItsOwnServices()
+        {
+            MethodResult result;
+            var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Hall" };
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 1));
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 2));
+            Take(handler, Step.createService, out result);
+            Assert.True(result.Success, result.ToString());
+            nc.Client.CreateVirtualLan("Annex", null, null, 150, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            var servicesPerType = nc.Client.GetAllServices(nc.Cookie, out result);
+            Assert.True(servicesPerType.Count >= 2, result.ToString());
+            foreach (var type in servicesPerType)
+            {
+                Assert.Equal(type.Value.OrderBy(a => a.ToString()), nc.Client.GetChildren(type.Key, new[] { AddressType.ServiceAddress }, nc.Cookie, out result).OrderBy(a => a.ToString()));
+            }
+        }
+
+        /// <summary>
         /// Modifying a service that no longer exists reports it as not found, without an exception.
         /// </summary>
         [Fact]
