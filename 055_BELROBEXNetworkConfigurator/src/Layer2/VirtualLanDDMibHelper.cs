@@ -187,7 +187,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         }
 
         /// <summary>
-        /// Each VLAN is unloaded twice per port. The default flag is true only for the last VLAN in
+        /// Each VLAN is unloaded once per port. The default flag is true only for the last VLAN in
         /// the list.
         /// </summary>
         public static Scenario UnloadPortFromVLanList(INCPort port, List<IVirtualLan> virtualLanList)
@@ -198,7 +198,6 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 VLan vlan = virtualLanList[i].GetUsedVLanForNode(port.Node);
 
-                scenario.Combine(VirtualLanDDMibHelper.UnloadPortFromVLan(port, vlan, true));
                 scenario.Combine(node.UnloadPortFromVLan(port, vlan.VID, port.Trunking, i == virtualLanList.Count - 1, true));
             }
             return scenario;

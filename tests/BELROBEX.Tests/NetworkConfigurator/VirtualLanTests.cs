@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GenericDevice.NetworkConfigurator;
@@ -57,6 +58,22 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.True(result.Success, result.ToString());
             Assert.Contains(nc.NetworkMonitor.Calls, c => c.MethodName == "DeleteService");
             Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Equals(service));
+        }
+
+        /// <summary>
+        /// A port taken out of its virtual LANs leaves each of them once: its member entry of the
+        /// VLAN is written a single time.
+        /// </summary>
+        [Fact]
+        public void APortLeavesEachOfItsVirtualLansOnce()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Mill", new[] { NetworkConfiguratorFixture.Port(1, 1), NetworkConfiguratorFixture.Port(2, 1) }, null, 240, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            var port = nc.Configurator.FindElement<INCPort>(NetworkConfiguratorFixture.Port(1, 1));
+
+            Scenario scenario = VirtualLanDDMibHelper.UnloadPortFromVLanList(port, new List<IVirtualLan> { nc.Configurator.FindElement<IVirtualLan>(service) });
+            Assert.Single(scenario.Steps.OfType<SetTablePropertyStep>(), s => s.RowIndex == "0.240." + port.HardwarePortNumber);
         }
 
         /// <summary>A virtual LAN that the network monitor refuses is not made, nor listed.</summary>
