@@ -5,7 +5,8 @@ namespace BELROBEX.ElementManager
 {
     /// <summary>
     /// The alarm state every element carries: the highest severity of its own alarms and of its
-    /// children's states. The values are ordered by severity, so a higher value is a worse state.
+    /// children's states. The out-of-service values are ordered by severity, so a higher value is a
+    /// worse state; the network monitor's group state calculator ranks the four alarm states.
     /// </summary>
     public class AlarmStateProperty : IPropertyImplementationCommon<int>
     {

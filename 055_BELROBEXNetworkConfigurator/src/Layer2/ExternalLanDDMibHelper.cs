@@ -154,8 +154,8 @@ namespace BELROBEX.NetworkConfigurator.Layer2
 
                 }
             }
-            // This is the configured LAN's own port list, not a copy, so removing matched ports
-            // below changes that list.
+            // PortList hands out a copy, so removing matched ports below leaves the configured LAN's
+            // own list unchanged.
             var confPortList = configured.PortList;
             foreach (INCPort measPort in measured.PortList)
             {
