@@ -38,9 +38,16 @@ namespace BELROBEX.Tests
             try
             {
                 Assert.Equal(States.Connected, ssh.State);
+                // The command is sent after the shell's first prompt, so that prompt can't come
+                // between the echoed command and its output.
+                DateTime end = DateTime.UtcNow.AddSeconds(20);
+                while (!output.Contains("$ ") && DateTime.UtcNow < end)
+                {
+                    output += ssh.Receive();
+                }
+                output = "";
                 // The shell echoes the command as typed; only its output holds the expanded 42.
                 ssh.Send("echo marker-$((6*7))\n");
-                DateTime end = DateTime.UtcNow.AddSeconds(20);
                 while (!output.Contains("marker-42\r\n") && DateTime.UtcNow < end)
                 {
                     output += ssh.Receive();
