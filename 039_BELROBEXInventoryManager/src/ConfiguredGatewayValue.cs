@@ -9,11 +9,11 @@ namespace BELROBEX.InventoryManager
             // Route changes follow only a successful base set; a failed or unchanged set leaves
             // the route table alone. Whether the entry point was routed is read before the set, as a
             // cleared gateway leaves it unrouted while its old host route is still to be removed.
-            bool wasRouted = ((EntryPoint)OwningPropertyIM.ParentElement).IsRouted;
+            EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+            bool wasRouted = entryPoint.IsRouted;
             bool valueSet = base.Set(nullableValue, ref result);
             if (valueSet)
             {
-                EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
                 if (wasRouted || entryPoint.IsRouted)
                 {
                     if (!string.IsNullOrEmpty(entryPoint.ConfiguredIpAddress))

@@ -9,11 +9,11 @@ namespace BELROBEX.InventoryManager
             // Route table is touched only after the base set succeeds and reports a change. Whether
             // the entry point was routed is read before the set, as a cleared gateway may leave it
             // unrouted while its old host route is still to be removed.
-            bool wasRouted = ((EntryPoint)OwningPropertyIM.ParentElement).IsRouted;
+            EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+            bool wasRouted = entryPoint.IsRouted;
             bool valueSet = base.Set(nullableValue, ref result);
             if (valueSet)
             {
-                EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
                 if (!string.IsNullOrEmpty(entryPoint.RedundantIpAddress))
                 {
                     if (wasRouted || entryPoint.IsRouted)

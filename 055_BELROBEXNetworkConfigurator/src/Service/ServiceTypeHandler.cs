@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override List<INode> GetInvolvedNodesToLoad()
         {
             var nodes = new List<INode>();
-            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
+            foreach (var currentService in GetOwnServices())
             {
                 foreach (var currentNode in currentService.GetInvolvedNodesToLoad())
                 {
@@ -55,7 +55,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             var children = new List<T>();
             if (addressTypes.Contains(AddressType.ServiceAddress))
             {
-                foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
+                foreach (var currentService in GetOwnServices())
                 {
                     var currentChild = currentService.Address as T;
                     if (currentChild != null)
@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override List<Address> GetUserManagementComponents()
         {
             var userManagementComponents = new List<Address>();
-            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
+            foreach (var currentService in GetOwnServices())
             {
                 foreach (var currentComponent in currentService.GetUserManagementComponents())
                 {
@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override bool IsRelatedToNode(Address nodeAddress)
         {
             bool isRelated = false;
-            foreach (var currentService in GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName))
+            foreach (var currentService in GetOwnServices())
             {
                 if (currentService.IsRelatedToNode(nodeAddress))
                 {
@@ -120,6 +120,14 @@ namespace BELROBEX.NetworkConfigurator.Service
         public List<T> GetAllServices<T>() where T : class, IService
         {
             return Owner.GetElements<T>();
+        }
+
+        /// <summary>
+        /// The owner's services of this handler's own service type.
+        /// </summary>
+        private IEnumerable<IService> GetOwnServices()
+        {
+            return GetAllServices<IService>().Where(s => s.ServiceType == ServiceTypeName);
         }
 
         /// <summary>
