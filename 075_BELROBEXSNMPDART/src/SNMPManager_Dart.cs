@@ -490,8 +490,8 @@ namespace BELROBEX.SNMP.DART
             Int32 oidPosition = oid.Length + 3;  // number + ! in index after the table OID
             List<String> result = new List<String>();
             String nextOid = oid;
-            // An empty nextOid ends the walk. Each batch starts from the last Id seen, so the
-            // agent returns the ones after it.
+            // An empty nextOid, or an answer without variables (as in offline mode), ends the
+            // walk. Each batch starts from the last Id seen, so the agent returns the ones after it.
             while (nextOid.Contains(oid))
             {
                 getBulkMessage.Variables.Clear();
@@ -499,7 +499,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null || response.Variables.Count == 0)
                 {
                     break;
                 }
@@ -551,7 +551,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null || response.Variables.Count == 0)
                 {
                     break;
                 }
@@ -644,7 +644,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null || response.Variables.Count == 0)
                 {
                     break;
                 }

@@ -180,6 +180,34 @@ namespace BELROBEX.Tests.SNMP
             }
         }
 
+        /// <summary>
+        /// A manager in offline mode asks no agent: each walk of a table ends at once with no rows.
+        /// </summary>
+        [Fact]
+        public void WalksOfATableInOfflineModeEndWithNoRows()
+        {
+            var manager = new SNMPManager_Dart(1000, 1, 1000, 1, 0, 0, true);
+            string table = "1.3.6.1.4.1.31850.3.36.2.1";
+            var walks = System.Threading.Tasks.Task.Run(() =>
+            {
+                int errorCode = 0;
+                var rows = manager.ReadTable("127.0.0.26", table, ref errorCode);
+                var cells = new System.Data.DataTable();
+                manager.ReadCompleteTable("127.0.0.26", table, cells, new Dictionary<string, string>(), new Dictionary<string, int>(), ref errorCode);
+                var names = manager.ReadColumnTableRows<string>("127.0.0.26", table + ".1.2", (int)SNMPType.OctetString, ref errorCode);
+                return rows.Count + cells.Rows.Count + names.Count();
+            });
+            try
+            {
+                Assert.True(walks.Wait(5000), "a walk in offline mode did not end");
+                Assert.Equal(0, walks.Result);
+            }
+            finally
+            {
+                manager.StopPolling = true;
+            }
+        }
+
         /// <summary>AddRowToSNMPTable fills a row only when the data has one value per column, in the MIB's order.</summary>
         [Fact]
         public void NorthboundMibTablesHaveTheColumnsTheModelFills()
