@@ -498,6 +498,7 @@ namespace BELROBEX.ElementManager
                 ThreadManager.CreateThread(threadName, node.RebootSNMPAgent, ref methodResultTemp);
                 ThreadManager.StartThread(threadName, ref methodResultTemp, null);
                 LogHelper.AddLogEvent(cookie, LogEventCode.EMRebootNode ,node.GetElementAddress(), new object[]{result});
+                result.AddErrorCode(methodResultTemp.ErrorCodes);
               }
               else
               {

@@ -202,6 +202,34 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A reboot of a switch whose reboot thread cannot be made (one of that name is still there)
+        /// fails, and says so.
+        /// </summary>
+        [Fact]
+        public void ARebootWhoseThreadCannotBeMadeFails()
+        {
+            MethodResult result;
+            const string switchIp = "127.0.0.38";
+            var em = NewElementManager();
+            StartSwitchAgent(new Agent(), switchIp);
+
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                var n5024c = CreateOnlineSwitch(em, switchIp, cookie);
+                var earlier = new MethodResult();
+                IoContainer.Container.GetInstanceOf<IThreadManager>().CreateThread("Reboot thread for node " + n5024c.Name, () => { }, ref earlier);
+
+                em.RebootNode(n5024c.GetElementAddress(), cookie, out result);
+                Assert.True(result.Contains(ErrorCode.ErrorDomain.Common, (int)CommonErrorCode.threadAlreadyExists), result.ToString());
+            }
+            finally
+            {
+                em.Stop(out result);
+            }
+        }
+
+        /// <summary>
         /// A node the element manager makes reaches a client's model through the model synchronisation
         /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
         /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
