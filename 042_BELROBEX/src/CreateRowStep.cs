@@ -14,13 +14,6 @@ namespace BELROBEX
     [ProtoBuf.ProtoContract]
     public class CreateRowStep : ScenarioStep, ITableDependentStep
     {
-        /// <summary>
-        /// Error codes read as "row missing": code 16 in the General domain and code 12 in the
-        /// Communication domain.
-        /// </summary>
-        private const int RequestedEntryDoesNotExistCode = 16;
-        private const int TableRowDoesNotExistCode = 12;
-
         [DataMember]
         [ProtoBuf.ProtoMember(1)] // serial number
         private string tableName;
@@ -91,13 +84,13 @@ namespace BELROBEX
 
         public override void Run(IWCFElementManager elementManager, Cookie cookie, out MethodResult result)
         {
-            // Any probe result other than the two "missing" codes, including other errors, is
-            // taken to mean the row exists.
+            // Only a probe that reads the row is taken to mean the row exists; on any probe error
+            // the row is created.
             if (this.checkIfNotExistsBeforeCreate)
             {
                 MethodResult mr;
                 elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.Measured, cookie, out mr);
-                if (!mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) && !mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))
+                if (mr.Success)
                 {
                     result = MethodResult.OK;
                     return;
@@ -105,13 +98,13 @@ namespace BELROBEX
             }
             elementManager.CreatePropertyTableRow(this.Address, this.tableName, this.rowIndex, this.select, cookie, out result);
 
-            // A failed create is turned into OK when the row turns out to exist, for example
-            // because it was already there.
+            // A failed create is turned into OK when the row turns out to exist (it is read back),
+            // for example because it was already there.
             if (!result.Success)
             {
                 MethodResult mr;
                 elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.Measured, cookie, out mr);
-                if (!mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) && !mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))
+                if (mr.Success)
                 {
                     result = MethodResult.OK;
                     return;

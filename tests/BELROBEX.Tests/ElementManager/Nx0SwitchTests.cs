@@ -230,6 +230,31 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A scenario's row creation on a node the element manager does not have fails, with or
+        /// without a check for the row first; the failed probe is not taken for a row that is there.
+        /// </summary>
+        [Fact]
+        public void CreatingARowOnANodeTheElementManagerDoesNotHaveFails()
+        {
+            MethodResult result;
+            var em = NewElementManager();
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                Address node = Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), 7, "SW7", 7, AddressType.NodeAddress);
+
+                new CreateRowStep(node, "IfMainTable", "103", Selection.Measured).Run(em, cookie, out result);
+                Assert.False(result.Success);
+                new CreateRowStep(node, "IfMainTable", "103", Selection.Measured, true, "IfMainRowStatusTableProp", true, 1).Run(em, cookie, out result);
+                Assert.False(result.Success);
+            }
+            finally
+            {
+                em.Stop(out result);
+            }
+        }
+
+        /// <summary>
         /// A node the element manager makes reaches a client's model through the model synchronisation
         /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
         /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
