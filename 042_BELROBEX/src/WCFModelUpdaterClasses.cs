@@ -71,9 +71,9 @@ namespace BELROBEX
             // One result object is reused for every item, so it must be cleared before each lookup
             // or an earlier failure would leak into the next check.
             MethodResult result = new MethodResult();
-            try
+            while (threadRunning)
             {
-                while (threadRunning)
+                try
                 {
                     CallbackDataModelSynchronisation data = null;
                     // At most one item is taken per pass. A burst of N items takes at least N
@@ -202,14 +202,16 @@ namespace BELROBEX
                     // one interval per poll.
                     Thread.Sleep(DEFINES.MODEL_UPDATER_INTERVAL);
                 }
-            }
-            catch (ThreadAbortException)
-            {
-                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater thread stopped.");
-            }
-            catch (Exception e)
-            {
-                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater thread stopped with exception: {0}", e.ToString());
+                // An abort (Dispose) is raised again at the end of its catch, so it still ends the
+                // thread. Any other exception drops only the item being applied.
+                catch (ThreadAbortException)
+                {
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater thread stopped.");
+                }
+                catch (Exception e)
+                {
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model update failed with exception: {0}", e.ToString());
+                }
             }
         }
         

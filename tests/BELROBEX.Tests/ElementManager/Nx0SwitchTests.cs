@@ -255,6 +255,30 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A model change that fails to apply (here a links notification whose listener throws) does
+        /// not stop the client's model updater: a later name change still reaches the model.
+        /// </summary>
+        [Fact]
+        public void TheModelUpdaterAppliesLaterChangesAfterOneFails()
+        {
+            var model = new NetworkElement();
+            var notifier = new ModelNotifier();
+            model.ModelNotifier = notifier;
+            notifier.LinksAddedEvent += links => { throw new InvalidOperationException("view not ready"); };
+            var updater = new WCFModelUpdater(model, new NetworkElementFactory());
+            try
+            {
+                updater.EnqueueProtected(new DataModelSynchronisationLinksAddedAddresses());
+                updater.EnqueueProtected(new DataModelSynchronisationElementNameChanged(model.GetElementAddress(), "renamed"));
+                Assert.True(SpinWait.SpinUntil(() => model.Name == "renamed", 5000));
+            }
+            finally
+            {
+                updater.Dispose();
+            }
+        }
+
+        /// <summary>
         /// A node the element manager makes reaches a client's model through the model synchronisation
         /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
         /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
