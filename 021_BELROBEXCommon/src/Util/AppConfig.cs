@@ -597,15 +597,15 @@ namespace BELROBEX.Common.Util
                             modifiedLines.Add("databasefile=" + connectionString);
                         }
                         // End of section reached
-                        if (trimmedLine.StartsWith("[") || currentLineNumber > lines.Length)
+                        if (trimmedLine.StartsWith("[") || currentLineNumber == lines.Length)
                         {
                             processSectionLines = false;
                             if (!sectionProcessed)
                             {
-                                // Count - 2 skips the header just added. The insert happens at the
-                                // first non-"//" line found walking back, which places it before
-                                // that line.
-                                int linePos = modifiedLines.Count - 2;
+                                // Count - 2 skips the header just added; at the end of the file no
+                                // header was added, so Count - 1. The insert happens at the first
+                                // non-"//" line found walking back, which places it before that line.
+                                int linePos = modifiedLines.Count - (trimmedLine.StartsWith("[") ? 2 : 1);
                                 // Search for the first un-commented line to append
                                 // the new option
                                 while (modifiedLines[linePos].Trim().StartsWith("//")) linePos--;

@@ -67,5 +67,26 @@ namespace BELROBEX.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>
+        /// The connection string goes into the named section of a cfg file also when that section is
+        /// the file's last one and has no databasefile line yet.
+        /// </summary>
+        [Fact]
+        public void TheConnectionStringIsAddedToTheLastSectionOfACfgFile()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "[General]", "language=en", "[Configuration]", "server=127.0.0.1" });
+            try
+            {
+                BELROBEX.Common.Util.AppConfig.UpdateCfgFileConnectionString(file, "Configuration", "xtran");
+
+                Assert.Equal(new[] { "[General]", "language=en", "[Configuration]", "databasefile=xtran", "server=127.0.0.1" }, File.ReadAllLines(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
