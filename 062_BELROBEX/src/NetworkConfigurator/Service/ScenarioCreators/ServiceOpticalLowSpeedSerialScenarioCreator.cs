@@ -90,11 +90,14 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
 
             if (oldServiceNode != null && oldLoopBackPort != null)
             {
-                // The FM0 mode counts as a change only when the new service is asynchronous; in
-                // sync mode an FM0 difference alone does not trigger reconfiguration.
+                // The FM0 mode and the asynchronous clocking count as a change only when the new
+                // service is asynchronous, the synchronous clocking only when it is synchronous.
                 modified = oldOpticalLowSpeedSerial.Baudrate != Service.Baudrate ||
+                           oldOpticalLowSpeedSerial.Synchronisation != Service.Synchronisation ||
+                           oldOpticalLowSpeedSerial.LoopBackMode != Service.LoopBackMode ||
                            oldOpticalLowSpeedSerial.IsShortHaulLink(oldLoopBackPort) != Service.IsShortHaulLink(loopbackPort) ||
-                           (Service.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Asynchronous && oldOpticalLowSpeedSerial.Fm0Mode != Service.Fm0Mode);
+                           (Service.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Asynchronous && (oldOpticalLowSpeedSerial.Fm0Mode != Service.Fm0Mode || oldOpticalLowSpeedSerial.ClockingAsync != Service.ClockingAsync)) ||
+                           (Service.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Synchronous && oldOpticalLowSpeedSerial.ClockingSync != Service.ClockingSync);
             }
 
             return modified;
