@@ -179,16 +179,12 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
         #region Public functions
         /// <summary>
-        /// Uses every field, including the list references, so objects that Equals treats as equal
-        /// can hash differently.
+        /// Uses only the VRF address, as Equals does, so details that Equals treats as equal hash
+        /// alike; a detail without an address hashes to 0.
         /// </summary>
         public override int GetHashCode()
         {
-            return VrfAddress.GetHashCode() + RouterID.GetHashCode() + DefaultInformationOriginateAlways.GetHashCode() + 
-                DefaultInformationOriginateAlwaysCost.GetHashCode() + ASBRRouter.GetHashCode() + ABRRouter.GetHashCode() +
-                RedistributeConnected.GetHashCode() + RedistributeStatic.GetHashCode() + RedistributeRIP.GetHashCode() +
-                RedistributeBGP.GetHashCode() + ABRType.GetHashCode() + Range.GetHashCode() + DefaultRouteCost.GetHashCode()
-                + SummaryAddress.GetHashCode();
+            return VrfAddress == null ? 0 : VrfAddress.GetHashCode();
         }
 
         public override string ToString()
@@ -211,7 +207,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 return false;
             else
             {
-                return this.VrfAddress.Equals(vrfEquality.VrfAddress);
+                return Equals(this.VrfAddress, vrfEquality.VrfAddress);
             }
         }
         #endregion
