@@ -45,7 +45,6 @@ namespace BELROBEX.WizardConnection
 
             if (this.CreatedXtranConnection != null)
             {
-                string oldName = this.CreatedXtranConnection.ConnectionName;
                 this.CreatedXtranConnection.ConnectionName = wizardDataHandler.ConnectionName;
 
                 // The topology comes from the wizard data, not from the tunnel itself.
@@ -100,6 +99,7 @@ namespace BELROBEX.WizardConnection
 
             // Later stages run only while result stays successful, so a duplicate name stops the
             // enable and the notifications.
+            string oldName = this.CreatedXtranConnection.ConnectionName;
             ModifyConnectionName(wizardDataHandler, ref result);
 
             if (result.Success)
@@ -122,6 +122,12 @@ namespace BELROBEX.WizardConnection
                 {
                     service.NotificationHandlerProperties.ServiceUpdated(service.Address);
                 }
+            }
+            else if (this.CreatedXtranConnection.ConnectionName != oldName)
+            {
+                // A failed step gives the tunnel its old name back; the rename was already passed
+                // on to the network monitor.
+                this.CreatedXtranConnection.ConnectionName = oldName;
             }
             // The log entry is written even when an earlier stage failed, as long as the tunnel
             // was found.

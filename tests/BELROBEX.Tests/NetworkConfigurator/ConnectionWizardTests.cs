@@ -109,6 +109,33 @@ namespace BELROBEX.Tests.NetworkConfigurator
         }
 
         /// <summary>
+        /// A modification that renames the tunnel but is refused for an HQoS priority given with
+        /// HQoS off gives the network monitor, told of the new name, the tunnel's old name back.
+        /// </summary>
+        [Fact]
+        public void ARefusedModificationGivesTheNetworkMonitorTheTunnelsOldNameBack()
+        {
+            MethodResult result;
+            var handler = RetrieveTunnel();
+            handler.ConnectionName = "Trunk";
+            handler.HQosApplicationPriority = 3;
+            handler.ConnectionWizardStepSelection = Step.SendCommandAndUpdateConnectionConfig;
+            var monitor = nc.Configurator.NetworkMonitor;
+            var recording = new Answering<IWCFNetworkMonitor>();
+            nc.Configurator.StubNetworkMonitors(new Dictionary<int, IWCFNetworkMonitor> { { 1, recording.Client } });
+            try
+            {
+                nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
+            }
+            finally
+            {
+                nc.Configurator.StubNetworkMonitors(new Dictionary<int, IWCFNetworkMonitor> { { 1, monitor } });
+            }
+            Assert.Contains(result.Errors, e => e.ToString().Contains("hqosApplicationPriorityOutOfRange"));
+            Assert.Equal("Backbone", ((Address)recording.Calls.Last(c => c.MethodName == "ChangeConnectionName").Args[0]).Name);
+        }
+
+        /// <summary>
         /// The summary of a modification, with a sub-ring chosen for a tunnel that is no ring, is
         /// read without ring settings.
         /// </summary>
