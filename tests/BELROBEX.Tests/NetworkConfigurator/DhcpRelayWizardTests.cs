@@ -66,5 +66,18 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.True(result.Success, result.ToString());
             Assert.Equal(new Dictionary<Address, string> { { Port(2, 2), "10.0.21.1/24" } }, reloaded.VRFInterfaces);
         }
+
+        /// <summary>
+        /// Wizard data made without a wizard type names the DHCP relay wizard by its key, its class
+        /// name, so the configurator takes the step.
+        /// </summary>
+        [Fact]
+        public void TakesAStepOnWizardDataMadeWithoutAWizardType()
+        {
+            MethodResult result;
+            var data = new DHCPRelayDataHandler(new DHCPRelayWizardData()) { WizardStep = DHCPRelayWizardStep.InitializeDHCPRelay };
+            nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+        }
     }
 }

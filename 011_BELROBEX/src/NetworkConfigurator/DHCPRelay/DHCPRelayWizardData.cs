@@ -18,7 +18,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             Init();
         }
 
-        public DHCPRelayWizardData() : base("DHCPRelay")
+        public DHCPRelayWizardData() : base(DHCPRelayWizard.WizardType)
         {
             Init();
         }
