@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         /// <summary>
         /// Always use this constructor when use WizardType.VRRP!
         /// </summary>
-        public VRRPWizardData() : base(typeof(VRRPWizardData).Name)
+        public VRRPWizardData() : base(VRRPWizard.WizardType)
         {
             this.InitLists();
         }
