@@ -291,7 +291,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 BootServerProperty.NAME,
                 BootFileProperty.NAME,
                 OfferReuseTimeoutProperty.NAME,
-                DHCPExcludedRangesProperty.NAME
+                DHCPExcludedRangesProperty.NAME,
+                DHCPOptionsProperty.NAME
             };
         }
 
