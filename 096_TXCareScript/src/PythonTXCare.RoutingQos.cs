@@ -547,9 +547,8 @@ namespace TXCare_Script
                 {
                     var dir = Path.GetDirectoryName(fileName);
                     // GetDirectoryName returns null for a root path and an empty string for a bare
-                    // file name; the empty case makes Exists false and CreateDirectory throw,
-                    // which lands in the catch and falls back to console output.
-                    if (dir != null && !Directory.Exists(dir))
+                    // file name, which is written to the working directory.
+                    if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                     {
                         Directory.CreateDirectory(dir);
                     }

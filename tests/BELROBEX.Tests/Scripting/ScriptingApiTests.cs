@@ -162,5 +162,27 @@ namespace BELROBEX.Tests.Scripting
                 Console.WriteLine(output.ToString());
             }
         }
+
+        /// <summary>
+        /// User QoS settings printed to a file name without a folder are written to that file in the working directory.
+        /// </summary>
+        [Fact]
+        public void UserQosSettingsPrintedToAPlainFileNameAreWrittenToIt()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                PythonTXCare.PrintUserQosSettings("ScriptUserQos.csv");
+                Assert.True(File.Exists("ScriptUserQos.csv"), output.ToString());
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Console.WriteLine(output.ToString());
+                File.Delete("ScriptUserQos.csv");
+            }
+        }
     }
 }
