@@ -74,13 +74,16 @@ namespace TXCare_Script
             mrpHandler.WizardStep = RingProtectionWizardStep.RetrieveRingProtection;
             mrpHandler.CreatedProtocol = address;
             // Two service round trips: RetrieveProperties loads the ring, then ExecuteCommit. The
-            // handler is reloaded after each step so it matches the service's state. Only the
-            // second step's result reaches the caller.
+            // handler is reloaded after each step so it matches the service's state. The second
+            // step is skipped if the first one fails, so the failure reaches the caller.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             mrpHandler.LoadWizardData(Context.WizardData);
-            mrpHandler.WizardStep = RingProtectionWizardStep.CreateRingProtection;
-            Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-            mrpHandler.LoadWizardData(Context.WizardData);
+            if (result.Success)
+            {
+                mrpHandler.WizardStep = RingProtectionWizardStep.CreateRingProtection;
+                Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+                mrpHandler.LoadWizardData(Context.WizardData);
+            }
             return mrpHandler;
         }
 

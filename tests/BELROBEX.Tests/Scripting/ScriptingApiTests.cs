@@ -164,6 +164,18 @@ namespace BELROBEX.Tests.Scripting
         }
 
         /// <summary>
+        /// Reading a ring that does not exist fails with the ring not found, and no commit step runs on the empty data.
+        /// </summary>
+        [Fact]
+        public void ReadingAnUnknownRingFailsWithTheRingNotFound()
+        {
+            MethodResult result = MethodResult.OK;
+            PythonTXCare.RetrieveMRPInstance(Address.FromString("PROTOCOL://MRP/NoRing/"), ref result);
+            Assert.False(result.Success);
+            Assert.All(result.Errors, e => Assert.Contains("PROTOCOL://MRP/NoRing/", e.Parameters));
+        }
+
+        /// <summary>
         /// User QoS settings printed to a file name without a folder are written to that file in the working directory.
         /// </summary>
         [Fact]
