@@ -530,13 +530,16 @@ namespace TXCare_Script
             if (result.Success && Context.IsAuthenticated)
             {
                 var dh = GetVRRPDataHAndler();
-                // Modification first reports the existing protocol so the server loads it, then
-                // steps to SelectVR before the handler is loaded.
+                // Modification first reports the existing protocol so the server loads it, then,
+                // if it was found, steps to SelectVR before the handler is loaded.
                 dh.WizardStep = VRRPWizardStep.RetrieveVRRP;
                 dh.CreatedProtocol = GetAddress(address);
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-                dh.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
-                Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+                if (result.Success)
+                {
+                    dh.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
+                    Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+                }
 
                 dh.LoadWizardData(Context.WizardData);
                 // IsModifying is set after loading so the server data does not override it.

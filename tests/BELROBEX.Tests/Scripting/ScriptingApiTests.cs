@@ -176,6 +176,17 @@ namespace BELROBEX.Tests.Scripting
         }
 
         /// <summary>
+        /// Modifying a VRRP instance that does not exist fails with the instance not found.
+        /// </summary>
+        [Fact]
+        public void ModifyingAnUnknownVrrpInstanceFails()
+        {
+            MethodResult result;
+            PythonTXCare.ModifyVRRP("PROTOCOL://VRRP/NoVr/", nc.Client, out result);
+            Assert.False(result.Success);
+        }
+
+        /// <summary>
         /// User QoS settings printed to a file name without a folder are written to that file in the working directory.
         /// </summary>
         [Fact]
