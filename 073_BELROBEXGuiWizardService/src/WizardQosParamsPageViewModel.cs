@@ -180,6 +180,7 @@ namespace BELROBEX.Gui.WizardService
             portEnabled = true;
 
             ClearElementFollowMe();
+            ClearLspFollowMe();
             this.PortElements.Clear();
             this.PortElementsSelection.Clear();
 
@@ -350,7 +351,7 @@ namespace BELROBEX.Gui.WizardService
         }
         bool CanApplyLsp()
         {
-            if (lspSelected.Count > 0)
+            if (lspRowFollowMe != null)
             {
                 return true;
             }
