@@ -145,8 +145,9 @@ namespace BELROBEX.Gui.WizardService
             MyGraph.LayoutEvent += this.MyGraphBase_LayoutEvent;
 
             ConfigureInteraction();
-            // Port table starts enabled; ClearPage resets it to the same state.
+            // Port and LSP tables start enabled; ClearPage resets the port table to the same state.
             portEnabled = true;
+            lspEnabled = true;
         }
         #endregion
 
