@@ -45,6 +45,12 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            // A scenario run that threw is reported as a failed result.
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
