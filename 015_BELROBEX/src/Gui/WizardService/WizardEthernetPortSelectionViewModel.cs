@@ -140,12 +140,11 @@ namespace BELROBEX.Gui.WizardService
             gWiz.OnlyOneCard = true;
             gWiz.OnlyVrfPorts = true;
             gWiz.SkipTagUntagPage = true;
-            // InsertedPorts is non-empty here because at least one front-end port came from it;
-            // its first entry sets the reference node and card.
-            Address nodeNr = dataHandler.InsertedPorts[0].NodeAddress;
+            // The first front-end port sets the reference node and card.
+            Address nodeNr = newSelectionOnlyFrontend[0].ElementAddress.NodeAddress;
             // The parent address is passed as the default, so ports whose parent is not in
             // ExtensionCardParents are compared by their own parent address.
-            Address cardNr = dataHandler.ExtensionCardParents.GetOrDefault(dataHandler.InsertedPorts[0].ParentAddress, dataHandler.InsertedPorts[0].ParentAddress);
+            Address cardNr = dataHandler.ExtensionCardParents.GetOrDefault(newSelectionOnlyFrontend[0].ElementAddress.ParentAddress, newSelectionOnlyFrontend[0].ElementAddress.ParentAddress);
             foreach (var port in newSelectionOnlyFrontend)
             {
                 if (!port.GetNode().ElementAddress.Equals(nodeNr))
