@@ -6,6 +6,8 @@ using BELROBEX.Common.Model;
 using BELROBEX.GenericDevice.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.VoiceProtocolApp.Helpers;
+using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
+using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties;
 using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using Xunit;
@@ -51,9 +53,18 @@ namespace BELROBEX.Tests.NetworkConfigurator
         }
     }
 
-    /// <summary>The test network with FXS ports P1 and P2 (a port pair) on each switch.</summary>
+    /// <summary>The test network with FXS ports P1 to P4 (two port pairs) on each switch.</summary>
     public class FxsNetworkFixture : NetworkConfiguratorFixture
     {
+        protected override NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
+        {
+            var data = base.SwitchWithPorts(id, nodeType, portType);
+            MethodResult result = new MethodResult();
+            data.AddChild(new NetworkElementData(Port(id, 3), portType), ref result);
+            data.AddChild(new NetworkElementData(Port(id, 4), portType), ref result);
+            return data;
+        }
+
         public FxsNetworkFixture() : base("TestSwitch", "TestFxsPort")
         {
             new global::VoiceServiceWizard.DefaultBindings().LoadBindings();
@@ -112,6 +123,26 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.Equal(Mode.ServerLess, read.SelectedMode);
             Assert.Equal(300, read.DefaultVlan);
             Assert.Equal(4, read.SelectedPorts.Count());
+        }
+
+        /// <summary>
+        /// The voice application wizard's check of the port settings refuses, on a serverless voice
+        /// service over NE1's ports P3 and P4, a display name longer than 63 characters.
+        /// </summary>
+        [Fact]
+        public void RefusesATooLongDisplayNameOfAPortOnAServerlessVoiceService()
+        {
+            var handler = new VoiceServiceWizardDataHandler { ServiceName = "Voice P3", SelectedMode = Mode.ServerLess, VlanBased = true, DefaultVlan = 301 };
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(1, 3));
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(1, 4));
+            MethodResult result;
+            Address service = Take(handler, Step.createService, out result).CreatedService;
+            Assert.True(result.Success, result.ToString());
+
+            var app = new VoiceProtocolAppWizardDataHandler { WizardStep = VoiceProtocolAppWizardStep.VerifyFxsPortPropertiesForService, SelectedServiceAddress = service, SelectedServiceMode = Mode.ServerLess };
+            app.FxsPortPropertiesDictionary.Add(NetworkConfiguratorFixture.Port(1, 3), new FxsPortProperties(false) { DisplayName = new string('a', 64), UserName = "" });
+            nc.Client.TakeWizardStep(app.WizardData, nc.Cookie, out result);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("voiceApplicationDisplayNameTooLong"));
         }
     }
 }
