@@ -358,12 +358,11 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 			if (properties != null)
 			{
 				Common.MethodResult r1 = Common.MethodResult.OK;
-				// The DTMF mode is written before the old values are read, so oldProperties
-				// already holds the new mode. The comparison below then sees no change for it.
-				// Only the pattern write reports a change.
-				this.SetPropertyValue<DtmfTransmitModeProperty, int>((int)properties.DtmfTransmitMode, ref r1);
 				Common.MethodResult r2 = Common.MethodResult.OK;
+				// The old values are read before the DTMF mode is written, so a change of the mode
+				// alone is seen in the comparison below.
 	            VoiceProtocolAppWizard.Properties.VoiceServiceProperties oldProperties = this.GetServiceProperties(ref r2);
+				this.SetPropertyValue<DtmfTransmitModeProperty, int>((int)properties.DtmfTransmitMode, ref r1);
 			    bool serviceChanged = !(properties.DtmfTransmitMode == oldProperties.DtmfTransmitMode);
 
                 // SetPropertyValue returns true when the value changed. That alone marks the
