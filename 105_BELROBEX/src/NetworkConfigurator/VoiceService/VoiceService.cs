@@ -90,7 +90,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             // configuration.
             if (port is INCVoiceServiceFxsPort && InsertedPorts.Count(p => p.Card == port.Card) > 1)
                 return false;
-            return base.NeedsServiceRecreateForInsertPort(port);
+            return base.NeedsServiceRecreateForRemovePort(port);
         }
 
         public override void InsertPort(INCPort port, bool reserve, ref MethodResult result)
