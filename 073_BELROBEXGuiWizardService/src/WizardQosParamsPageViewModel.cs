@@ -145,8 +145,9 @@ namespace BELROBEX.Gui.WizardService
             MyGraph.LayoutEvent += this.MyGraphBase_LayoutEvent;
 
             ConfigureInteraction();
-            // Port table starts enabled; ClearPage resets it to the same state.
+            // Port and LSP tables start enabled; ClearPage resets the port table to the same state.
             portEnabled = true;
+            lspEnabled = true;
         }
         #endregion
 
@@ -180,6 +181,7 @@ namespace BELROBEX.Gui.WizardService
             portEnabled = true;
 
             ClearElementFollowMe();
+            ClearLspFollowMe();
             this.PortElements.Clear();
             this.PortElementsSelection.Clear();
 
@@ -350,7 +352,7 @@ namespace BELROBEX.Gui.WizardService
         }
         bool CanApplyLsp()
         {
-            if (lspSelected.Count > 0)
+            if (lspRowFollowMe != null)
             {
                 return true;
             }

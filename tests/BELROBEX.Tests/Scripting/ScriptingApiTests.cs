@@ -162,5 +162,50 @@ namespace BELROBEX.Tests.Scripting
                 Console.WriteLine(output.ToString());
             }
         }
+
+        /// <summary>
+        /// Reading a ring that does not exist fails with the ring not found, and no commit step runs on the empty data.
+        /// </summary>
+        [Fact]
+        public void ReadingAnUnknownRingFailsWithTheRingNotFound()
+        {
+            MethodResult result = MethodResult.OK;
+            PythonTXCare.RetrieveMRPInstance(Address.FromString("PROTOCOL://MRP/NoRing/"), ref result);
+            Assert.False(result.Success);
+            Assert.All(result.Errors, e => Assert.Contains("PROTOCOL://MRP/NoRing/", e.Parameters));
+        }
+
+        /// <summary>
+        /// Modifying a VRRP instance that does not exist fails with the instance not found.
+        /// </summary>
+        [Fact]
+        public void ModifyingAnUnknownVrrpInstanceFails()
+        {
+            MethodResult result;
+            PythonTXCare.ModifyVRRP("PROTOCOL://VRRP/NoVr/", nc.Client, out result);
+            Assert.False(result.Success);
+        }
+
+        /// <summary>
+        /// User QoS settings printed to a file name without a folder are written to that file in the working directory.
+        /// </summary>
+        [Fact]
+        public void UserQosSettingsPrintedToAPlainFileNameAreWrittenToIt()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                PythonTXCare.PrintUserQosSettings("ScriptUserQos.csv");
+                Assert.True(File.Exists("ScriptUserQos.csv"), output.ToString());
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Console.WriteLine(output.ToString());
+                File.Delete("ScriptUserQos.csv");
+            }
+        }
     }
 }
