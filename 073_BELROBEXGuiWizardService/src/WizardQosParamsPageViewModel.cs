@@ -32,7 +32,6 @@ namespace BELROBEX.Gui.WizardService
         private List<IElement> elementSelected = new List<IElement>();
 
         private readonly Dictionary<LspKey, LspRowTag> lspRowTag = new Dictionary<LspKey, LspRowTag>();
-        private Dictionary<LspKey, GUIModel.ConfiguredLink> lspSelected = new Dictionary<LspKey, GUIModel.ConfiguredLink>();
 
         private IElement elementFollowMe;
         private QosPortRowTag portRowFollowMe;
