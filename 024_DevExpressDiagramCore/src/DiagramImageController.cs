@@ -138,18 +138,19 @@ namespace DevExpress.Diagram.Core {
                 return Rect.Empty;
             Size itemSize = Item.ActualSize;
             Rect itemRect = new Rect(itemSize);
-            // StretchMode.None returns the whole item rect.
-            if(Item.StretchMode == StretchMode.None)
+            // StretchMode.Stretch fills the whole item rect.
+            if(Item.StretchMode == StretchMode.Stretch)
                 return itemRect;
             Size imageSize = Item.SourceImageSize;
             double factor = 1;
             // Per-axis ratios of item size to source size. For an item of 200x100 and a source of
-            // 100x100 the ratios are 2 and 1. Uniform uses 1 and gives a 100x100 rect; the other
-            // modes use 2 and give 200x200, centred and overhanging the top and bottom.
+            // 100x100 the ratios are 2 and 1. Uniform uses 1 and gives a 100x100 rect; UniformToFill
+            // uses 2 and gives 200x200, centred and overhanging the top and bottom. None keeps the
+            // source size, centred.
             Size imageToViewFactors = new Size(itemSize.Width / imageSize.Width, itemSize.Height / imageSize.Height);
             if(Item.StretchMode == StretchMode.Uniform)
                 factor = Math.Min(imageToViewFactors.Width, imageToViewFactors.Height);
-            else
+            else if(Item.StretchMode == StretchMode.UniformToFill)
                 factor = Math.Max(imageToViewFactors.Width, imageToViewFactors.Height);
             Size newImageSize = MathHelper.ScaleSize(imageSize, factor);
             return MathHelper.GetCenteredRect(MathHelper.GetCenter(itemRect), newImageSize);
