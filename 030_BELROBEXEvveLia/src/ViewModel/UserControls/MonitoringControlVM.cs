@@ -58,7 +58,7 @@ namespace BELROBEX.EvveLia.ViewModel.UserControls
   {
     private ICommand refreshCommand;
 
-    private bool canRefresh;
+    private bool canRefresh = true;
 
     protected readonly ElementPropertyList MonitoringPropertyList;
 
