@@ -136,11 +136,16 @@ namespace BELROBEX.GuiYRD
             }
         }
 
-        private sealed class MySelectionInstaller
+        private sealed class MySelectionInstaller : yWorks.Canvas.Model.ISelectionInstaller
         {
             public MySelectionInstaller()
             {
 
+            }
+
+            // Installs no selection indicator: the style itself fades the unselected nodes.
+            public void Install(yWorks.Canvas.Model.IInstallerContext context, object item)
+            {
             }
         }
 

@@ -305,9 +305,13 @@ namespace BELROBEX.GuiYRD
             }
         }
 
-        private sealed class MySelectionInstaller
+        private sealed class MySelectionInstaller : ISelectionInstaller
         {
             public MySelectionInstaller()
+            { }
+
+            // Installs no selection indicator: the style itself fades the unselected nodes.
+            public void Install(IInstallerContext context, object item)
             { }
        }           
 
