@@ -322,9 +322,10 @@ namespace BELROBEX.Gui.WizardService
                 dataHandler = ItsGuiWizard.GetDataHandler() as ServiceWizardDataHandler;
 
                 ServiceName = dataHandler.ServiceName;
-                // Throws KeyNotFoundException if the wizard name is not among the loaded types,
-                // for example an SHDSL wizard.
-                SelectedType = serviceWizardTranslate[ItsGuiWizard.WizardName];
+                // A wizard name that is not among the loaded types, for example an SHDSL wizard,
+                // leaves the type unselected, so IsValid keeps the page from being passed.
+                if (serviceWizardTranslate.ContainsKey(ItsGuiWizard.WizardName))
+                    SelectedType = serviceWizardTranslate[ItsGuiWizard.WizardName];
 
                 if (ServiceTypeControl != null)
                     ServiceTypeControl.LoadControl();
