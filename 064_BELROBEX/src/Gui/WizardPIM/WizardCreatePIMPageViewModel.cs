@@ -138,7 +138,6 @@ namespace BELROBEX.Gui.WizardPIM
             {
                 RetrievePIM();
                 PIMName = DataHandler.Name;
-                isValid = true;
             }
             else
             {
@@ -261,8 +260,10 @@ namespace BELROBEX.Gui.WizardPIM
             if (!methodResult.Success)
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString());
+                pageMessage = methodResult.ToString();
                 return;
             }
+            isValid = true;
             ItsGuiWizard.WizardData = wizardDataCopy;
             DataHandler.LoadWizardData(wizardDataCopy);
         }
