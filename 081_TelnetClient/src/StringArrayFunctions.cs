@@ -33,8 +33,7 @@ namespace TelnetClient
                 if (LineCompare(line, splitMarker, check))
                 {
                     // The section is added by reference before a new one is made, so later lines
-                    // never leak into it. Lines after the last marker are never added to the
-                    // result, and a list with no marker returns an empty list.
+                    // never leak into it.
                     result.Add(section);
                     section = new List<string>();
                 }
@@ -42,6 +41,13 @@ namespace TelnetClient
                 {
                     section.Add(line);
                 }
+            }
+
+            // Lines after the last marker form the last section, so a list with no marker is one
+            // section; a list that ends with a marker adds no empty section after it.
+            if (section.Count > 0)
+            {
+                result.Add(section);
             }
 
             return result;

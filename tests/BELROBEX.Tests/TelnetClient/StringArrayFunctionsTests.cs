@@ -64,5 +64,15 @@ namespace BELROBEX.Tests
             Assert.Equal(new[] { "Name", "Admin", "Speed" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(new[] { new[] { "eth0", "up", null }, new[] { "eth1", "down", "1000" } }, Rows(table));
         }
+
+        [Fact]
+        public void SplitKeepsTheLinesAfterTheLastMarker()
+        {
+            var lines = new List<string> { "eth0", "#", "eth1", "up" };
+
+            Assert.Equal(new[] { new[] { "eth0" }, new[] { "eth1", "up" } }, lines.Split("#").Select(s => s.ToArray()));
+            // A list with no marker is one fragment.
+            Assert.Equal(new[] { new[] { "eth0" } }, new List<string> { "eth0" }.Split("#").Select(s => s.ToArray()));
+        }
     }
 }
