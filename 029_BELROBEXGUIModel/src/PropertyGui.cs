@@ -938,7 +938,7 @@ namespace BELROBEX.GUIModel
                 Element.ElementStatus = EnumLedStatus.Active;
                 break;
               case (int)AlarmSeverity.Warning:
-                Element.ElementStatus = EnumLedStatus.CriticalAlarm;
+                Element.ElementStatus = EnumLedStatus.Active;
                 break;
               case (int)AlarmSeverity.Critical:         // critical
                 Element.ElementStatus = EnumLedStatus.Unreachable;
