@@ -50,10 +50,15 @@ namespace BELROBEX.GUIModel
         /// <summary>
         /// The base method is not called, so handlers on RunWorkerCompleted never fire; callers
         /// must subscribe to BwDoneEvent. An exception thrown in OnDoWork is caught by
-        /// BackgroundWorker and only appears in e.Error, which is not passed on.
+        /// BackgroundWorker and appears in e.Error; it is passed on as a failed result.
         /// </summary>
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -110,6 +115,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -160,6 +170,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -211,6 +226,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result, name);
         }
 
@@ -264,6 +284,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result, name);
         }
 
@@ -305,12 +330,17 @@ namespace BELROBEX.GUIModel
         protected override void OnDoWork(DoWorkEventArgs e)
         {
             // Unlike the entry-point workers, this does not check IWCF_NC for null. It uses the
-            // constructor cookie, and a null result is possible if the call throws.
+            // constructor cookie, and a call that throws is reported as a failed result.
             Statics.ItsIModel.IWCF_NC.CreateGroup(groupName, null, elementAddresses, cookie, out result);
         }
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -360,6 +390,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -398,7 +433,7 @@ namespace BELROBEX.GUIModel
         protected override void OnDoWork(DoWorkEventArgs e)
         {
             // Result is set before the lookup, so the not-found branch has an object to add its
-            // error to. If the ping throws, the event still carries this empty result.
+            // error to. If the ping or the rename throws, the completion reports a failed result.
             result = new MethodResult();
             GroupNode groupNode = Statics.ItsIModel.ModelGetConfiguredElement<GroupNode>(groupAddress);
             if (groupNode != null)
@@ -422,6 +457,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -477,6 +517,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -531,6 +576,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -586,6 +636,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -640,6 +695,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -695,6 +755,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -752,6 +817,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -808,6 +878,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -862,6 +937,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -917,6 +997,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
