@@ -212,6 +212,7 @@ namespace TXCare_Script
             MethodResult taskResult;
             Context.WizardData =
                 NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out taskResult);
+            dataHandler.LoadWizardData(Context.WizardData);
 
             if (taskResult.Success)
             {

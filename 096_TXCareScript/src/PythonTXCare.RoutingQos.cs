@@ -609,10 +609,11 @@ namespace TXCare_Script
         public static IUserQosWizardDataHandler RetrieveUserQos(ref MethodResult result)
         {
             UserQosWizardDataHandler data = GetUserQosDataHandler();
-            data.UserQosWizardStep = UserQosWizardStep.CreateUserQos;
-            // Same pattern as static routing: the reply goes to Context.WizardData and the
-            // returned handler is the one that set up the request.
+            data.UserQosWizardStep = UserQosWizardStep.RetreiveUserQos;
+            // The reply goes to Context.WizardData and is loaded into the handler that set up the
+            // request, so the returned handler holds the stored settings.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+            data.LoadWizardData(Context.WizardData);
             return (IUserQosWizardDataHandler)data;
         }
         /// <summary>
@@ -632,7 +633,7 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var dataHandler = CreateDataHandlerOfType<UserQosWizardDataHandler>(UserQosWizard.WizardType);
-                    dataHandler.UserQosWizardStep = UserQosWizardStep.CreateUserQos;
+                    dataHandler.UserQosWizardStep = UserQosWizardStep.RetreiveUserQos;
                     // The service is passed in so a different configurator can be supplied; the
                     // other entry point uses the shared one.
                     Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);

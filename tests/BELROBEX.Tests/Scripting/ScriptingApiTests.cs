@@ -11,10 +11,10 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 namespace BELROBEX.Tests.Scripting
 {
     /// <summary>
-    /// A switch port that carries VLANs and takes a link (the Nx0 switches' ports, 058, carry VLANs
-    /// but take no link: they are no front ports).
+    /// A switch port that carries VLANs, takes user QoS settings and takes a link (the Nx0 switches'
+    /// ports, 058, carry VLANs but take no link: they are no front ports).
     /// </summary>
-    public class TestVlanPort : BELROBEX.GenericDevice.NetworkConfigurator.MonitoredPort, BELROBEX.NetworkConfigurator.Layer2.IVLanConnectedPort
+    public class TestVlanPort : BELROBEX.GenericDevice.NetworkConfigurator.MonitoredPort, BELROBEX.NetworkConfigurator.Layer2.IVLanConnectedPort, BELROBEX.NetworkConfigurator.UserQos.IUserQosPort
     {
         public TestVlanPort(BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator nc, BELROBEX.Common.Model.NetworkElementData data, BELROBEX.Common.Model.INetworkElement parent)
             : base(nc, data, parent)
@@ -205,6 +205,33 @@ namespace BELROBEX.Tests.Scripting
                 Console.SetOut(console);
                 Console.WriteLine(output.ToString());
                 File.Delete("ScriptUserQos.csv");
+            }
+        }
+
+        /// <summary>
+        /// The user QoS settings a script stored are the ones its print shows.
+        /// </summary>
+        [Fact]
+        public void PrintedUserQosSettingsAreTheStoredOnes()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                MethodResult result = MethodResult.OK;
+                PythonTXCare.ModifyUserQosSettings(ref result);
+                PythonTXCare.SetDefaultCoS(Port(1, 2).ToString(), "5");
+                PythonTXCare.Finish();
+
+                PythonTXCare.PrintUserQosSettings("ScriptUserQosStored.csv");
+                Assert.Contains(File.ReadAllLines("ScriptUserQosStored.csv"), line => line.StartsWith(Port(1, 2) + ", 5,"));
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Console.WriteLine(output.ToString());
+                File.Delete("ScriptUserQosStored.csv");
             }
         }
     }
