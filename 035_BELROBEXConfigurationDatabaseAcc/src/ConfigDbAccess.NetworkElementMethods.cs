@@ -193,15 +193,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var networkElementResult = compiledGetNetworkElementById(conDb, networkElementId).ToList();
                     if (networkElementResult.Count != 0)
                     {
-                        // If no type has this description, indexing element 0 throws
-                        // ArgumentOutOfRangeException, which is not recorded in result.
                         var networkElementTypeResult = compiledGetNetworkElementTypeByDescription(conDb, networkElementTypeDescription).ToList();
+                        if (networkElementTypeResult.Count != 0)
+                        {
+                            networkElementResult[0].Lnk_Belrobex_Networkelement_Types = networkElementTypeResult[0].NetworkElement_Type_Id;
+                            conDb.SubmitChanges();
 
-                        networkElementResult[0].Lnk_Belrobex_Networkelement_Types = networkElementTypeResult[0].NetworkElement_Type_Id;
-                        conDb.SubmitChanges();
-
-                        sw.Stop();
-                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdateNetworkElementNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                            sw.Stop();
+                            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdateNetworkElementNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        }
+                        else
+                        {
+                            sw.Stop();
+                            result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeTypeNotFound));
+                            Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElementNetworkElementType", "Requested network element type not found");
+                        }
                     }
                     else
                     {

@@ -34,6 +34,26 @@ namespace BELROBEX.Tests.Database
             }
         }
 
+        /// <summary>
+        /// Moving an element to a type no row describes is reported, and the element keeps its type.
+        /// </summary>
+        [Fact]
+        public void AnElementMovedToAnUnknownTypeKeepsItsTypeAndTheUpdateSaysSo()
+        {
+            ConfigDbAccess access = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            access.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "XTRAN-Port" }, AddressType.PortAddress, ref result);
+            int id = access.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_Name = "P3", NetworkElement_Number = 3 }, "XTRAN-Port", ref result);
+            Assert.True(result.Success, result.ToString());
+
+            access.UpdateNetworkElementNetworkElementType(-1, id, "GE-Port", ref result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.nodeTypeNotFound), result.ToString());
+            using (TxcareDataContext context = NewContext())
+            {
+                Assert.Equal("XTRAN-Port", context.Belrobex_Networkelements.Single(n => n.NetworkElement_Id == id).Belrobex_Networkelement_Type.NetworkElement_Type_Descr);
+            }
+        }
+
         [Fact]
         public void SubmittedChangesUpdateThenDeleteTheRow()
         {
