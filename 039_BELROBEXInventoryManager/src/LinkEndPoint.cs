@@ -351,15 +351,19 @@ namespace BELROBEX.InventoryManager
                 });
 
                 this.discoverNewNodetokenSource = new CancellationTokenSource();
-                // The token is taken here, under the lock: an earlier run that ends meanwhile sets
-                // the field to null, so the task must not read the field when it runs.
+                // The token is taken here, under the lock: a later Update may replace the field
+                // before the task runs, so the task must not read the field when it runs.
                 CancellationToken discoverToken = this.discoverNewNodetokenSource.Token;
                 Task.Run(() => this.DiscoverNewNode(discoverToken), discoverToken)
                     .ContinueWith((t) =>
                     {
                         lock (this.discoverNewNodetokenLock)
                         {
-                            this.discoverNewNodetokenSource = null;
+                            // Only this run's own source is dropped, not one a later Update stored.
+                            if (this.discoverNewNodetokenSource?.Token == discoverToken)
+                            {
+                                this.discoverNewNodetokenSource = null;
+                            }
                         }
                     });
             }
@@ -549,7 +553,11 @@ namespace BELROBEX.InventoryManager
             {
                 lock (this.discoverNewNodetokenLock)
                 {
-                    this.discoverNewNodetokenSource = null;
+                    // Only this run's own source is dropped, not one a later Update stored.
+                    if (this.discoverNewNodetokenSource?.Token == token)
+                    {
+                        this.discoverNewNodetokenSource = null;
+                    }
                 }
             }
         }
