@@ -56,23 +56,23 @@ namespace BELROBEX
         {
             // Only string-valued data gets its Value substituted; other kinds get only RowIndex
             // rewritten.
-            GenericPropertyData<string> spd = this.data as GenericPropertyData<string>;
+            PropertyData data = this.data.Clone();
+            GenericPropertyData<string> spd = data as GenericPropertyData<string>;
 
             // Throws if no earlier step buffered anything for this address. Keys act as regex
             // patterns, so special characters match as regex, and substitutions follow the
             // buffer's enumeration order.
             foreach (var kvp in Scenario.ValueBuffer[this.Address])
             {
-                // Rewrites the stored data itself, so once a key is replaced a rerun no longer
-                // finds it.
-                this.data.RowIndex = Regex.Replace(this.data.RowIndex, kvp.Key, kvp.Value.ToString());
+                // Rewrites a copy, so the stored data keeps its keys for a rerun.
+                data.RowIndex = Regex.Replace(data.RowIndex, kvp.Key, kvp.Value.ToString());
                 if (spd != null)
                 {
                     spd.Value = Regex.Replace(spd.Value, kvp.Key, kvp.Value.ToString());
                 }
             }
 
-            elementManager.SetPropertyValue(this.Address, this.data, this.setTo, cookie, out result);
+            elementManager.SetPropertyValue(this.Address, data, this.setTo, cookie, out result);
         }
     }
 } 

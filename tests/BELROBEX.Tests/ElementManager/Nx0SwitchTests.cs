@@ -255,6 +255,34 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A step that writes buffered values, run again after the buffer changed, writes the new
+        /// values: its row index and value keep their keys.
+        /// </summary>
+        [Fact]
+        public void ABufferedValueStepRunAgainWritesTheNewBufferedValue()
+        {
+            var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+            Address node = Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), 9, "SW9", 9, AddressType.NodeAddress);
+            var step = new SetPropertyWithBufferedValueStep(node, new GenericPropertyData<string>("VLAN {Vlan}") { PropertyName = "IfAlias", RowIndex = "{Vlan}" }, SetTo.SuppliedValueAndWrite);
+            var em = new Answering<IWCFElementManager>();
+            MethodResult result;
+            try
+            {
+                foreach (int vlan in new[] { 10, 20 })
+                {
+                    Scenario.ValueBuffer[node] = new ThreadsafeDictionary<string, object> { { "{Vlan}", vlan } };
+                    step.Run(em.Client, cookie, out result);
+                }
+                var written = (GenericPropertyData<string>)em.Calls.Last(c => c.MethodName == "SetPropertyValue").Args[1];
+                Assert.Equal(new[] { "20", "VLAN 20" }, new[] { written.RowIndex, written.Value });
+            }
+            finally
+            {
+                Scenario.ValueBuffer.Remove(node);
+            }
+        }
+
+        /// <summary>
         /// A model change that fails to apply (here a links notification whose listener throws) does
         /// not stop the client's model updater: a later name change still reaches the model.
         /// </summary>
