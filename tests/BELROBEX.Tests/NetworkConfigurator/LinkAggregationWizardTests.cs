@@ -1,4 +1,6 @@
 using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.LinkAggregation.Wizard;
 using Xunit;
 
@@ -32,6 +34,18 @@ namespace BELROBEX.Tests.NetworkConfigurator
             nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result);
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("aggregationMultipleLoadOwners"));
+        }
+
+        /// <summary>
+        /// A link aggregation with no member that takes part in MSTP has the MSTP default path cost.
+        /// </summary>
+        [Fact]
+        public void AnAggregationWithoutMstpMembersHasTheDefaultPathCost()
+        {
+            var node = nc.Configurator.FindElement<INode>(NetworkConfiguratorFixture.Node(1));
+            var lag = new BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation(nc.Configurator,
+                new NetworkElementData(Address.CreateAddress(NetworkConfiguratorFixture.Node(1), 19, "LAG1", 1, AddressType.PortAddress), "LinkAggregation"), node);
+            Assert.Equal(BELROBEX.NetworkConfigurator.MSTP.MSTP.DEFAULT_PATH_COST, lag.GetDefaultPathCost());
         }
     }
 }

@@ -395,15 +395,18 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
                 {
                     int speed = (port as IMstpPort).GetDefaultPathCost(service,dataTable);
                     // Maps each member's own default path cost to a weight through
-                    // TablePortSpeeds; only the keys 20000 and 2000 are present.
-                    speeds += this.TablePortSpeeds[speed];
+                    // TablePortSpeeds; only the keys 20000 and 2000 are present, so a member with
+                    // another path cost adds no weight.
+                    int weight;
+                    if (this.TablePortSpeeds.TryGetValue(speed, out weight))
+                        speeds += weight;
                 }
                     
             }
             // Worked example: two members reporting 20000 each map to 1+1=2, giving
-            // 20000/2-100=9900. A member speed missing from TablePortSpeeds throws, and a LAG with
-            // no MSTP members divides by zero.
-            return (int)20000 / speeds - PATHCOST_OFFSET;
+            // 20000/2-100=9900. A LAG with no member weight (no MSTP members, or only members
+            // whose path cost is not in TablePortSpeeds) keeps the MSTP default path cost.
+            return speeds == 0 ? MSTP.MSTP.DEFAULT_PATH_COST : (int)20000 / speeds - PATHCOST_OFFSET;
         }
 
         /// <summary>
