@@ -149,12 +149,16 @@ namespace BELROBEX.NetworkConfigurator
                             {
                                 virtualLanAddress = virtualLan.Address;
                             }
+                            // A failed write rolls the transaction back, so it is not committed.
+                            committed = result.Success;
                         }
-                        else if (virtualLan != null)
+                        if (!committed && virtualLan != null)
                         {
-                            // When any step fails, the service built in memory is deleted again,
-                            // so that it does not stay reserved or keep hold of the ports and
+                            // When any step fails, the writes included, the service built in
+                            // memory is taken off the element list and deleted again, so that it
+                            // does not stay listed, reserved or keep hold of the ports and
                             // connections inserted into it.
+                            RemoveService(virtualLan);
                             virtualLan.Delete();
                         }
 

@@ -76,7 +76,10 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.Single(scenario.Steps.OfType<SetTablePropertyStep>(), s => s.RowIndex == "0.240." + port.HardwarePortNumber);
         }
 
-        /// <summary>A virtual LAN that the network monitor refuses is not made, nor listed.</summary>
+        /// <summary>
+        /// A virtual LAN that the network monitor refuses is not made, nor listed, and keeps no hold
+        /// of its VLAN id: a virtual LAN on that id is made afterwards.
+        /// </summary>
         [Fact]
         public void AVirtualLanTheMonitorRefusesIsNotListed()
         {
@@ -93,6 +96,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
             {
                 nc.NetworkMonitor.Results = call => new MethodResult();
             }
+            nc.Client.CreateVirtualLan("Byre", new[] { NetworkConfiguratorFixture.Port(1, 2), NetworkConfiguratorFixture.Port(2, 2) }, null, 220, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
         }
     }
 }
