@@ -2332,6 +2332,12 @@ namespace BELROBEX.NetworkMonitor
 
         private void PingServer(IWCFPingable server, string serverName, ref MethodResult result)
         {
+            // A server that is not configured (no log server or inventory manager) has nothing to check.
+            if (server == null)
+            {
+                return;
+            }
+
             MethodResult pingResult;
             server.Ping(guid, out pingResult);
 

@@ -346,6 +346,23 @@ namespace BELROBEX.Tests.NetworkMonitor
         }
 
         /// <summary>
+        /// A monitor with no log server configured checks its other connections, and finds them good.
+        /// </summary>
+        [Fact]
+        public void ChecksItsConnectionsWithNoLogServerConfigured()
+        {
+            var monitor = new BELROBEX.NetworkMonitor.NetworkMonitor(new NetworkMonitorStartupParameters
+            {
+                AlarmServer = new Answering<IWCFAlarmServer>().Client,
+                InventoryManager = new Answering<IWCFInventoryManager>(call => call.MethodName == "GetNetworkElement" ? new NetworkElementData((Address)call.Args[0]) : Answering<IWCFInventoryManager>.Empty(call)).Client,
+                ElementManagers = new Dictionary<int, IWCFElementManager>(),
+            });
+            MethodResult result;
+            monitor.CheckWCFConnections(out result);
+            Assert.True(result.Success, result.ToString());
+        }
+
+        /// <summary>
         /// A delay measurement (048) names each value out of its range (both bounds included) in its
         /// own error, all at once.
         /// </summary>
