@@ -63,11 +63,11 @@ namespace BELROBEX.Tests.ElementManager
         /// Starts the agent that stands in for the switch at its address, with the configuration files
         /// the switch starts from and saves to, which the element manager checks when it connects the switch.
         /// </summary>
-        private static void StartSwitchAgent(Agent agent, string switchIp)
+        private static void StartSwitchAgent(Agent agent, string switchIp, RequestReceived answer = null)
         {
             agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
             agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
-            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
+            agent.Start(answer ?? ((a, request, state) => a.Send(a.CreateResponse(request), request.Origin)), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(switchIp), 161), true, null);
         }
 
         /// <summary>
@@ -166,6 +166,49 @@ namespace BELROBEX.Tests.ElementManager
                 em.Stop(out result);
                 System.IO.Directory.Delete(folder, true);
                 System.IO.File.Delete(folder + ".zip");
+            }
+        }
+
+        /// <summary>
+        /// Saving a switch's configuration to flash waits for the switch to end the save, also when
+        /// the switch is too busy to answer one read of the save's state.
+        /// </summary>
+        [Fact]
+        public void SavingToFlashOutlastsAFailedReadOfTheSaveState()
+        {
+            MethodResult result;
+            const string switchIp = "127.0.0.39";
+            var em = NewElementManager();
+            var agent = new Agent();
+            string saveState = new BELROBEX.ElementManager.Nx0.MelremexInitiateConfigSaveStatus(null).GetOid() + "0";
+            agent.Variables.Add(new Variable(saveState, new Dart.Snmp.SimpleType.Integer(2)));
+            int busy = 1;
+            // The switch takes each set of the save (the agent knows no MIB of these), and answers the first read of the save's state with an error.
+            StartSwitchAgent(agent, switchIp, (a, request, state) =>
+            {
+                ResponseMessage response = a.CreateResponse(request);
+                if (request is SetMessage)
+                    response.ErrorStatus = ErrorStatus.NoError;
+                else if (request.Variables[0].Id == saveState && busy-- > 0)
+                    response.ErrorStatus = ErrorStatus.GenErr;
+                a.Send(response, request.Origin);
+            });
+
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                var n5024c = CreateOnlineSwitch(em, switchIp, cookie);
+                // One try a read, so that one busy answer fails that read.
+                using (new BELROBEX.SNMP.CustomSnmpParameters(n5024c.GetSnmpManager(), 1, 1000))
+                {
+                    var save = System.Threading.Tasks.Task.Run(() => { MethodResult saved; em.SaveSNMPAgent(n5024c.GetElementAddress(), cookie, out saved); return saved; });
+                    Assert.True(save.Wait(15000), "the save still polls the switch");
+                    Assert.True(save.Result.Success, save.Result.ToString());
+                }
+            }
+            finally
+            {
+                em.Stop(out result);
             }
         }
 

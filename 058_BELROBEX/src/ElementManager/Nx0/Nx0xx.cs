@@ -389,9 +389,10 @@ namespace BELROBEX.ElementManager.Nx0
                             var Restore = GetProperty(typeof(MelremexInitiateConfigSaveStatus).Name);
                             // Polls every 10 ms while the save status reads 1, or while the read
                             // fails. It only stops once a successful read returns a value other
-                            // than 1.
+                            // than 1; each read starts from a cleared result.
                             do
                             {
+                                result.Clear();
                                 Restored = (GenericPropertyData<int>)Restore.GetPropertyData(Selection.Measured, ref result);
                                 System.Threading.Thread.Sleep(10);
                             } while (Restored.Value == 1 || !result.Success);
