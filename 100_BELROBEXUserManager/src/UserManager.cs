@@ -128,11 +128,12 @@ namespace BELROBEX.UserManager
 
                 Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Connecting remote user manager.");
 
+                var connectTimer = System.Diagnostics.Stopwatch.StartNew();
                 do
                 {
                     remoteUserManager.Ping(guid, out result);
                     Thread.Sleep(50);
-                } while (!result.Success);
+                } while (!result.Success && connectTimer.ElapsedMilliseconds < 10000);
 
                 remoteUserManager.UserAddedEvent += RemoteUserManager_UserAddedEvent;
                 remoteUserManager.UserDeletedEvent += RemoteUserManager_UserDeletedEvent;
@@ -140,6 +141,13 @@ namespace BELROBEX.UserManager
                 remoteUserManager.UserLoggedOffEvent += RemoteUserManager_UserLoggedOffEvent;
                 remoteUserManager.TriggerKeepSessionAliveEvent += RemoteUserManager_TriggerKeepSessionAliveEvent;
                 remoteUserManager.SwitchoverEvent += RemoteUserManager_SwitchoverEvent;
+
+                // A remote user manager that did not answer fails the switch; its client is kept with
+                // its events, so the next call pings it again.
+                if (!result.Success)
+                {
+                    throw new Exception("Remote user manager not reachable: " + result);
+                }
             }
 
             remoteUserManager.Subscribe(NotificationProfile.AllChanges, new Cookie() { IsTrusted = true }, out _);

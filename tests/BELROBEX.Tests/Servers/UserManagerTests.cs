@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading.Tasks;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using BELROBEX.CommonDatabaseAccess;
@@ -154,6 +155,28 @@ namespace BELROBEX.Tests.Servers
             restarted.CloseOpenUserSessions();
 
             Assert.Equal(events, restarted.RetrieveLogRange(5000, admin, out result).Count);
+        }
+
+        [Fact]
+        public void SwitchToAnUnreachableRemoteUserManagerEndsInAnError()
+        {
+            EndPoint local = AppConfig.Load().GetClientEndpoint("WCFUserManagementClientConfig");
+            using (var manager = new UserManager.UserManager())
+            {
+                try
+                {
+                    // 192.0.2.1 (a documentation address) has no route here.
+                    MethodResult result = null;
+                    Task call = Task.Run(() => manager.UseRemoteUserManager("192.0.2.1", new Cookie { IsTrusted = true }, out result));
+
+                    Assert.True(call.Wait(TimeSpan.FromSeconds(60)), "UseRemoteUserManager did not return");
+                    Assert.False(result.Success);
+                }
+                finally
+                {
+                    AppConfig.Load().UpdateClientEndpoints(new List<EndPoint> { local }).Save().RefreshClientEndPoints();
+                }
+            }
         }
 
         [Fact]
