@@ -316,8 +316,8 @@ namespace BELROBEX.BootDaemon
                     process.Start(maxFails, processWindowStyle);
                 }
 
-                // Starts a new ping thread without stopping the one from StartServices, so both
-                // keep updating the snapshot.
+                // Starts a new ping thread; the one running before ends at its next step, so one
+                // thread keeps updating the snapshot.
                 StartPinging();
             }
             catch (Exception e)
@@ -523,7 +523,8 @@ namespace BELROBEX.BootDaemon
             pingInterval = DbAccess.GetPingInterval();
             pingThread = new Thread(() =>
             {
-                while (DaemonStatus != Status.Stopped)
+                // A thread replaced by a later StartPinging ends here.
+                while (DaemonStatus != Status.Stopped && pingThread == Thread.CurrentThread)
                 {
                     UpdateStatus();
                     // The status is refreshed ten times per configured interval, e.g. an interval

@@ -109,6 +109,22 @@ namespace BELROBEX.Tests.BootDaemon
         }
 
         [Fact]
+        public void RestartLeavesOnePingThread()
+        {
+            string program = Path.Combine(folder, "restarted");
+            File.Copy("/bin/sleep", program);
+            File.WriteAllText(program + ".config", "<configuration />");
+            int daemonId = AddProgram(program, "304");
+            Assert.True(StartServices(daemonId).Success);
+
+            daemon.Restart(daemonId, out MethodResult result);
+            daemon.Restart(daemonId, out result);
+
+            Assert.True(result.Success, result.ToString());
+            WaitFor(() => PingThreads() == 1);
+        }
+
+        [Fact]
         public void WithoutAConfigurationDatabaseNoFeatureIsOverruled()
         {
             // What the master answers the GUI's feature toggle query (after its boot daemon ping) before the
@@ -167,6 +183,13 @@ namespace BELROBEX.Tests.BootDaemon
             return Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(p => p.All(char.IsDigit))
                 .Where(p => { try { return File.ReadAllText("/proc/" + p + "/cmdline").StartsWith(program + "\0"); } catch (IOException) { return false; } })
                 .Select(int.Parse).ToList();
+        }
+
+        private static int PingThreads()
+        {
+            // The status thread is named "DaemonStatus ping"; the kernel keeps its first 15 characters.
+            return Directory.GetDirectories("/proc/self/task")
+                .Count(t => { try { return File.ReadAllText(t + "/comm") == "DaemonStatus pi\n"; } catch (IOException) { return false; } });
         }
 
         private static T WaitFor<T>(Func<T> value)
