@@ -156,13 +156,13 @@ namespace VerificationRouting
             foreach (NodeRule rule in nodeRules)
             {
                 // The &= operator is not short-circuiting, so every rule runs and adds its
-                // messages even after an earlier rule has failed. A rule that throws is only
-                // logged and leaves valid unchanged, so an exception counts as a pass for that
-                // rule.
+                // messages even after an earlier rule has failed. A rule that throws is logged
+                // and fails the node.
                 try { valid &= rule.Verify(node, ref mresults); }
                 catch (Exception e)
                 {
                     Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
+                    valid = false;
                 }
             }
             return valid;
@@ -174,11 +174,12 @@ namespace VerificationRouting
             foreach (LinkRule rule in linkRules)
             {
                 // Same accumulation as for node rules: all link rules run, and a throwing rule
-                // does not fail the link.
+                // fails the link.
                 try { valid &= rule.Verify(link, ref mresults); }
                 catch (Exception e)
                 {
                     Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
+                    valid = false;
                 }
             }
             return valid;
@@ -189,11 +190,12 @@ namespace VerificationRouting
             bool valid = true;
             foreach (LSPRule rule in lspRules)
             {
-                // All LSP rules run; a rule that throws is logged and treated as passed.
+                // All LSP rules run; a rule that throws is logged and treated as failed.
                 try { valid &= rule.Verify(lsp, ref mresults); }
                 catch (Exception e)
                 {
                     Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
+                    valid = false;
                 }
             }
             return valid;
@@ -204,11 +206,12 @@ namespace VerificationRouting
             bool valid = true;
             foreach (PWRule rule in pwRules)
             {
-                // All PW rules run; a rule that throws is logged and treated as passed.
+                // All PW rules run; a rule that throws is logged and treated as failed.
                 try { valid &= rule.Verify(pw, ref mresults); }
                 catch (Exception e)
                 {
                     Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
+                    valid = false;
                 }
             }
             return valid;

@@ -142,6 +142,38 @@ public class NodeNameRule : VerificationRouting.NodeRule
         }
 
         /// <summary>
+        /// A rule from the Rules folder that throws fails the verification, as an error does.
+        /// </summary>
+        [Fact]
+        public void ARuleThatThrowsFailsTheVerification()
+        {
+            var compiledRules = typeof(VerificationRouting.Verification).GetField("compiledRules", BindingFlags.NonPublic | BindingFlags.Static);
+            Directory.CreateDirectory("Rules");
+            File.WriteAllText(Path.Combine("Rules", "ThrowingRule.cs"), @"
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator;
+public class ThrowingRule : VerificationRouting.NodeRule
+{
+    public override bool Verify(INode node, ref MethodResult mresults)
+    {
+        throw new System.InvalidOperationException(""rule failed"");
+    }
+}");
+            try
+            {
+                compiledRules.SetValue(null, null);
+                MethodResult result = MethodResult.OK;
+
+                Assert.False(nc.Configurator.Verification.VerifyNetwork(nc.Configurator.NodeList.Cast<IElementNc>(), ref result));
+            }
+            finally
+            {
+                Directory.Delete("Rules", true);
+                compiledRules.SetValue(null, null);
+            }
+        }
+
+        /// <summary>
         /// A list of property values is taken whole or not at all: when one of them fails, those
         /// already set are set back.
         /// </summary>
