@@ -165,9 +165,9 @@ namespace BELROBEX.Tests.Servers
             {
                 try
                 {
-                    // 192.0.2.1 (a documentation address) has no route here.
+                    // Nothing listens on 127.0.0.2: each ping is refused.
                     MethodResult result = null;
-                    Task call = Task.Run(() => manager.UseRemoteUserManager("192.0.2.1", new Cookie { IsTrusted = true }, out result));
+                    Task call = Task.Run(() => manager.UseRemoteUserManager("127.0.0.2", new Cookie { IsTrusted = true }, out result));
 
                     Assert.True(call.Wait(TimeSpan.FromSeconds(60)), "UseRemoteUserManager did not return");
                     Assert.False(result.Success);
