@@ -158,6 +158,31 @@ namespace BELROBEX.Tests.Servers
         }
 
         [Fact]
+        public void WrongPasswordAndUnknownUserAreRefused()
+        {
+            Cookie cookie = LogOn("admin", "not-the-password", out MethodResult wrong);
+            Assert.True(wrong.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.InvalidPassword));
+            Assert.Equal(Guid.Empty, cookie.SessionId);
+
+            LogOn("nobody", "secret", out MethodResult unknown);
+            Assert.True(unknown.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.UnknownUser));
+        }
+    }
+
+    /// <summary>
+    /// Switching to a remote user manager points this process's user manager endpoint at the remote one
+    /// while it tries it, and a server started meanwhile would wait on that address for ever: so these
+    /// run alone, after the others.
+    /// </summary>
+    [CollectionDefinition("Alone", DisableParallelization = true)]
+    public class AloneCollection
+    {
+    }
+
+    [Collection("Alone")]
+    public class RemoteUserManagerTests
+    {
+        [Fact]
         public void SwitchToAnUnreachableRemoteUserManagerEndsInAnError()
         {
             EndPoint local = AppConfig.Load().GetClientEndpoint("WCFUserManagementClientConfig");
@@ -177,17 +202,6 @@ namespace BELROBEX.Tests.Servers
                     AppConfig.Load().UpdateClientEndpoints(new List<EndPoint> { local }).Save().RefreshClientEndPoints();
                 }
             }
-        }
-
-        [Fact]
-        public void WrongPasswordAndUnknownUserAreRefused()
-        {
-            Cookie cookie = LogOn("admin", "not-the-password", out MethodResult wrong);
-            Assert.True(wrong.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.InvalidPassword));
-            Assert.Equal(Guid.Empty, cookie.SessionId);
-
-            LogOn("nobody", "secret", out MethodResult unknown);
-            Assert.True(unknown.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.UnknownUser));
         }
     }
 }
