@@ -171,7 +171,12 @@ namespace Dart.Snmp
                 {
                     throw new SocketException((int)SocketError.TimedOut);
                 }
-                client.Client.ReceiveTimeout = ReceiveTimeout > 0 ? remaining : 0;
+                // Waits by Poll for the time left: under Mono a receive timeout set on the socket was
+                // seen to block far past it in a busy process.
+                if (ReceiveTimeout > 0 && !client.Client.Poll(remaining * 1000, SelectMode.SelectRead))
+                {
+                    throw new SocketException((int)SocketError.TimedOut);
+                }
                 var remote = new System.Net.IPEndPoint(IPAddress.Any, 0);
                 byte[] answer = client.Receive(ref remote);
                 ResponseMessage response;

@@ -172,7 +172,7 @@ namespace BELROBEX.Tests.Servers
     /// <summary>
     /// Switching to a remote user manager points this process's user manager endpoint at the remote one
     /// while it tries it, and a server started meanwhile would wait on that address for ever: so these
-    /// run alone, after the others.
+    /// run alone, never beside the other tests.
     /// </summary>
     [CollectionDefinition("Alone", DisableParallelization = true)]
     public class AloneCollection
@@ -180,7 +180,7 @@ namespace BELROBEX.Tests.Servers
     }
 
     [Collection("Alone")]
-    public class RemoteUserManagerTests
+    public class RemoteUserManagerTests : IClassFixture<HostedUserManager>
     {
         [Fact]
         public void SwitchToAnUnreachableRemoteUserManagerEndsInAnError()
